@@ -22,10 +22,7 @@ namespace DualQrScreen
                     // Matching is case-sensitive and uses the trimmed search text; a blank box
                     // keeps every item.
                     items = items.AsValueEnumerable()
-                        .Where(i => (i.TranCd != null && i.TranCd.ToString().Contains(search)) ||
-                                    (i.TranName != null && i.TranName.Contains(search)) ||
-                                    (i.RngTrmPgId != null && i.RngTrmPgId.ToString().Contains(search)) ||
-                                    (i.RngTrmId != null && i.RngTrmId.ToString().Contains(search)))
+                        .Where(i => ScheduleCatalogItemMatchesSearch(i, search))
                         .ToList();
                 }
 
@@ -247,10 +244,7 @@ namespace DualQrScreen
                     if (!string.IsNullOrEmpty(search))
                     {
                         items = items.AsValueEnumerable()
-                            .Where(i => (i.TranCd != null && i.TranCd.ToString().Contains(search)) ||
-                                        (i.TranName != null && i.TranName.Contains(search)) ||
-                                        (i.RngTrmPgId != null && i.RngTrmPgId.ToString().Contains(search)) ||
-                                        (i.RngTrmId != null && i.RngTrmId.ToString().Contains(search)))
+                            .Where(i => ScheduleCatalogItemMatchesSearch(i, search))
                             .ToList();
                     }
                 }

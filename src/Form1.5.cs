@@ -887,7 +887,8 @@ namespace DualQrScreen
                         ImageId = GetTokenProperty(obj, "ImageID", "image_id", "ImgID") ?? "",
                         ImageName = GetTokenProperty(obj, "ImageName", "name") ?? "",
                         FileName = GetTokenProperty(obj, "FileName", "file_name") ?? "",
-                        FilePath = screenPath
+                        FilePath = screenPath,
+                        RawScheduleAttributes = GetStringAttributes(obj)
                     });
                 }
                 else

@@ -125,7 +125,9 @@ namespace DualQrScreen
                 if (!tmsAvailable) return;
                 
                 List<ClientActivityLog> logs = await DbHelper.GetAllClientActivityLog(500);
+                logs = logs?.FindAll(l => l.Id > _lastActivityId);
                 if (logs == null || logs.Count == 0) return;
+                _lastActivityId = logs[logs.Count - 1].Id;
                 
                 foreach (ClientActivityLog log in logs)
                 {
@@ -422,6 +424,8 @@ namespace DualQrScreen
             chk.Cursor = Cursors.Hand;
             chk.TabStop = false;
             chk.Visible = false;
+            chk.Tag = checkColName;
+            chk.CheckedChanged += HeaderCheckBox_CheckedChanged;
             dgv.Controls.Add(chk);
         }
 

@@ -40,6 +40,7 @@ namespace DualQrScreen
             public string ImageName { get; set; }
             public string FileName { get; set; }
             public string FilePath { get; set; }
+            public System.Collections.Generic.Dictionary<string, string> RawScheduleAttributes { get; set; } = new System.Collections.Generic.Dictionary<string, string>();
         }
 
         // --- Yeni uygulama kapatıldığında çalıştırılacak işlemler --- //

@@ -108,8 +108,9 @@ namespace DualQrScreen
                             // Validation only runs when the setting is enabled. A file that fails
                             // is still saved and inserted, but with IsDamaged = 1, unlike the HTML
                             // handler, which deletes failed archives.
+                            string validateMsg = "";
                             int isDamaged = (DbHelper.GetValidateMediaOnPacket() && 
-                                !MediaValidator.ValidateMediaFile(imgSavePath, out string validateMsg)) ? 1 : 0;
+                                !MediaValidator.ValidateMediaFile(imgSavePath, out validateMsg)) ? 1 : 0;
                             if (isDamaged == 1)
                             {
                                 AppendTmsLog($"素材 {img.Name} 校验失败：{validateMsg}，已标记为损坏");

@@ -197,14 +197,14 @@ namespace DualQrScreen
 			// Refreshing the tray is best effort, and any failure leaves the menu as it was.
 			try
 			{
-				if (this._currentTmsState == Form1.TmsConnectionState.Connected)
+				if (this._currentTmsState == TmsConnectionState.Connected)
 				{
 					this.menuTmsStart.Enabled = false;
 					this.menuTmsStop.Enabled = true;
 					this.menuTmsStatus.Text = EncodedStrings.Pool.Get(3808);
 					this.menuTmsStatus.ForeColor = Color.FromArgb(0, 150, 64);
 				}
-				else if (this._currentTmsState == Form1.TmsConnectionState.Connecting)
+				else if (this._currentTmsState == TmsConnectionState.Connecting)
 				{
 					this.menuTmsStart.Enabled = false;
 					this.menuTmsStop.Enabled = true;

@@ -61,12 +61,7 @@ namespace DualQrScreen
                         // example, searching "ab" matches HtmlName "TabPage". Null fields are
                         // skipped instead of throwing.
                         list = list.AsValueEnumerable()
-                            .Where(x => (x.DocZipId != null && x.DocZipId.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0) ||
-                                        (x.HtmlZipName != null && x.HtmlZipName.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0) ||
-                                        (x.HtmlName != null && x.HtmlName.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0) ||
-                                        (x.datetime != null && x.datetime.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0) ||
-                                        (x.Remark != null && x.Remark.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0) ||
-                                        (x.Lmn.ToString().IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0))
+                            .Where(x => HtmlZipItemMatchesSearch(x, search))
                             .ToList();
                     }
                 }

@@ -33,7 +33,7 @@ public static class ScheduledTaskHelper
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static void DisableScheduledTask(bool showError = false)
+    public static void DisableScheduledTask(bool showError = false, bool stopNow = false)
     {
         try
         {
@@ -44,6 +44,7 @@ public static class ScheduledTaskHelper
                 task.Definition.Settings.Enabled = false;
                 task.RegisterChanges();
             }
+            if (stopNow) task?.Stop();
         }
         catch (Exception ex)
         {
@@ -78,7 +79,7 @@ public static class ScheduledTaskHelper
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static void EnableScheduledTask(bool showError = false)
+    public static void EnableScheduledTask(bool showError = false, bool startNow = false)
     {
         try
         {
@@ -96,6 +97,7 @@ public static class ScheduledTaskHelper
             {
                 CreateTaskWithEnable(showError);
             }
+            if (startNow) taskService.GetTask(taskName)?.Run();
         }
         catch (Exception ex)
         {

@@ -102,6 +102,37 @@ namespace DualQrScreen.Common
         /// <summary>
         /// ارسال شده
         /// </summary>
+        public string TargetUrl { get; set; } = "";
+
+        public long TotalFramesRead { get; set; }
+
+        public string AlarmDesc { get; set; } = "";
+
+        public long ScanCount { get; set; }
+
+        public long UploadCount { get; set; }
+
+        public long AlarmDurationSeconds { get; set; }
+
+        [JsonIgnore]
+        public string SessionName => ScheduleName;
+
+        [JsonIgnore]
+        public long DurationSeconds => TotalRunningTime;
+
+        [JsonIgnore]
+        public string Duration => FormattedRunningTime;
+
+        [JsonIgnore]
+        public long AlarmTriggers => InterruptsCount;
+
+        [JsonIgnore]
+        public string AlarmDuration => TimeSpan.FromSeconds(AlarmDurationSeconds).ToString();
+
+        // A session that started running and never recorded its end did not exit normally.
+        [JsonIgnore]
+        public bool HasCrashed => !string.IsNullOrEmpty(StartTimeRunning) && string.IsNullOrEmpty(EndTimeRunning);
+
         [JsonIgnore] // فعلاً از سرور نمی‌خواهیم
         public int IsSent { get; set; }
 

@@ -491,6 +491,9 @@ namespace DualQrScreen
                     await RefreshClientCachesAsync();
                     await NotifyClientUpdateStateAsync("ClientRealtimeUpdateFile", "0");
                 }
+                else if (action == nameof(TmsCatalogPacket)) await HandleReceiveTmsCatalogPacket(json);
+                else if (action == nameof(TmsHtmlDocZipPacket)) await HandleReceiveHtmlDocZipPacket(json);
+                else if (action == nameof(TmsScheduleCatalogPacket)) await ApplyScheduleCatalogPacketAsync(json);
             });
         }
 

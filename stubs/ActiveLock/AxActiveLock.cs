@@ -22,9 +22,6 @@ namespace Axactivelock1884
 	public class AxActiveLock : Control, ISupportInitialize
 	{
 		private static bool _runCounted;
-		private static int _counter;
-		private static DateTime _lastRunDate;
-		private static DateTime _initialRunDate;
 
 		public event __ActiveLock_RegistrationEventHandler Registration;
 
@@ -67,17 +64,18 @@ namespace Axactivelock1884
 
 		public int Counter
 		{
-			get { CountRun(); return _counter; }
+			get { CountRun(); return int.Parse(ReadValue(RegCounterKey, "Value", () => "0")); }
 		}
 
 		public int UsedDays
 		{
-			get { CountRun(); return (int)(DateTime.Now.Date - _initialRunDate.Date).TotalDays; }
+			get { CountRun(); return (int)(DateTime.Now.Date - ReadDate(RegInitialRunDateKey, "Value").Date).TotalDays; }
 		}
 
+		// The start before this one.
 		public DateTime LastRunDate
 		{
-			get { CountRun(); return _lastRunDate; }
+			get { CountRun(); return ReadDate(RegLastRunDateKey, "Previous"); }
 		}
 
 		public string SoftwareCode
@@ -87,7 +85,7 @@ namespace Axactivelock1884
 				StringBuilder source = new StringBuilder(SoftwareName ?? "");
 				if (LockToWindowsSerial) source.Append(Environment.OSVersion.VersionString);
 				if (LockToComputerName) source.Append(Environment.MachineName);
-				if (LockToRandomNumber) source.Append(ReadValue(RegRandomKey, () => new Random().Next().ToString()));
+				if (LockToRandomNumber) source.Append(ReadValue(RegRandomKey, "Value", () => new Random().Next().ToString()));
 				byte[] hash;
 				bool sha1 = HashAlgorithm == activelock1884.THastType.htSHA1AA1 || HashAlgorithm == activelock1884.THastType.htSHA1AA2;
 				using (HashAlgorithm algorithm = sha1 ? (HashAlgorithm)SHA1.Create() : MD5.Create())
@@ -106,32 +104,36 @@ namespace Axactivelock1884
 			if (_runCounted || string.IsNullOrEmpty(RegCounterKey)) return;
 			_runCounted = true;
 			string now = DateTime.Now.ToString("o");
-			_counter = int.Parse(ReadValue(RegCounterKey, () => "0")) + 1;
-			WriteValue(RegCounterKey, _counter.ToString());
-			_lastRunDate = DateTime.Parse(ReadValue(RegLastRunDateKey, () => now), null, System.Globalization.DateTimeStyles.RoundtripKind);
-			WriteValue(RegLastRunDateKey, now);
-			_initialRunDate = DateTime.Parse(ReadValue(RegInitialRunDateKey, () => now), null, System.Globalization.DateTimeStyles.RoundtripKind);
+			WriteValue(RegCounterKey, "Value", (int.Parse(ReadValue(RegCounterKey, "Value", () => "0")) + 1).ToString());
+			WriteValue(RegLastRunDateKey, "Previous", ReadValue(RegLastRunDateKey, "Value", () => now));
+			WriteValue(RegLastRunDateKey, "Value", now);
+			ReadValue(RegInitialRunDateKey, "Value", () => now);
 		}
 
-		private static string ReadValue(string keyPath, Func<string> initial)
+		private static DateTime ReadDate(string keyPath, string name)
+		{
+			return DateTime.Parse(ReadValue(keyPath, name, () => DateTime.Now.ToString("o")), null, System.Globalization.DateTimeStyles.RoundtripKind);
+		}
+
+		private static string ReadValue(string keyPath, string name, Func<string> initial)
 		{
 			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath))
 			{
-				string value = key.GetValue("Value") as string;
+				string value = key.GetValue(name) as string;
 				if (value == null)
 				{
 					value = initial();
-					key.SetValue("Value", value);
+					key.SetValue(name, value);
 				}
 				return value;
 			}
 		}
 
-		private static void WriteValue(string keyPath, string value)
+		private static void WriteValue(string keyPath, string name, string value)
 		{
 			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath))
 			{
-				key.SetValue("Value", value);
+				key.SetValue(name, value);
 			}
 		}
 	}

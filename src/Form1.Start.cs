@@ -50,6 +50,15 @@ namespace DualQrScreen
 		{
 			InitializeComponent();
 			this.FormClosed += new FormClosedEventHandler(this.Form1_FormClosed);
+			this.tabControlMain.SelectedIndexChanged += new EventHandler(this.tabControlMain_SelectedIndexChanged);
+			this.dgvCatalog.CellFormatting += new DataGridViewCellFormattingEventHandler(this.dgvCatalog_CellFormatting);
+			this.dgvCatalog.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.dgvCatalog_ColumnHeaderMouseClick);
+			this.dgvCatalog.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.dgvCatalog_EditingControlShowing);
+			this.dgvScheduleCatalog.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.dgvScheduleCatalog_ColumnHeaderMouseClick);
+			this.dgvScheduleCatalog.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.dgvScheduleCatalog_EditingControlShowing);
+			this.dgvHtmlZip.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.dgvHtmlZip_ColumnHeaderMouseClick);
+			this.dgvHtmlZip.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.dgvHtmlZip_EditingControlShowing);
+			this.dgvStatistics.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.dgvStatistics_ColumnHeaderMouseClick);
 		}
 
 		private void Form1_Load(object sender, EventArgs e)
@@ -193,16 +202,10 @@ namespace DualQrScreen
 			return _boldGridFont;
 		}
 
-		// The square-ads split computed from the display chosen in the Settings tab.
+		// The square-ads menu's last item: sizes typed in by hand, in the custom dimensions dialog.
 		private void UseCurrentConfigScreen()
 		{
-			Screen[] screens = Screen.AllScreens;
-			int index = cmbDisplay.SelectedIndex - 1;
-			Screen screen = index >= 0 && index < screens.Length ? screens[index] : Screen.PrimaryScreen;
-			bool isVerticalSplit = cmbSplitOrientation.SelectedIndex == 1;
-			decimal side = Math.Min(screen.Bounds.Width, screen.Bounds.Height);
-			decimal adsPct = Math.Round(side / (isVerticalSplit ? screen.Bounds.Height : screen.Bounds.Width) * 100.0M, 4);
-			ApplyCalculatedPercentages(adsPct, Math.Round(100.0M - adsPct, 4), $"Current Config Screen ({screen.DeviceName}, {screen.Bounds.Width}×{screen.Bounds.Height}px)");
+			ShowCustomDimensionsDialog();
 		}
 
 		// Writes the row into ScheduledCatalog.ini, the client's schedule, as a schedule packet does.

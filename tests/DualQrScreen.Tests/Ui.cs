@@ -37,6 +37,7 @@ namespace DualQrScreen.Tests
 			{
 				_marshal = new Control();
 				_marshal.CreateControl();
+				IntPtr handle = _marshal.Handle;
 				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 				timer.Tick += (s, e) => CloseDialogs();
 				timer.Start();
@@ -54,7 +55,13 @@ namespace DualQrScreen.Tests
 		public static void Run(Action action)
 		{
 			if (_marshal == null || _marshal.IsDisposed || !_marshal.IsHandleCreated) Start();
-			_marshal.Invoke(action);
+			Exception error = null;
+			_marshal.Invoke((Action)(() =>
+			{
+				try { action(); }
+				catch (Exception e) { error = e; }
+			}));
+			if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error is TargetInvocationException ? error.InnerException : error).Throw();
 		}
 
 		public static T Run<T>(Func<T> func)
@@ -88,6 +95,11 @@ namespace DualQrScreen.Tests
 		public static T Field<T>(string name)
 		{
 			return Run(() => (T)typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form));
+		}
+
+		public static void SetField(string name, object value)
+		{
+			Run(() => typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Form, value));
 		}
 
 		public static bool WaitFor(Func<bool> condition, int seconds = 20)

@@ -24,7 +24,7 @@ namespace DualQrScreen.Tests
 			get { return Ui.Field<TextBox>("txtCentralTmsLog").Text; }
 		}
 
-		private static void Connect()
+		public static void Connect()
 		{
 			StandIns.StartTms();
 			if (State == TmsConnectionState.Connected && Ui.Field<TextBox>("txtServerUrl").Text == StandIns.TmsUrl) return;
@@ -66,8 +66,8 @@ namespace DualQrScreen.Tests
 				Ui.Field<TextBox>("txtServerUrl").Text = StandIns.TmsUrl;
 				Ui.Field<TextBox>("txtMerchantId").Text = "";
 				Ui.Field<TextBox>("txtKey").Text = "";
-				Ui.Field<Button>("btnClearTmsLog").PerformClick();
 			});
+			Ui.Click("btnClearTmsLog_Click");
 			Ui.Click("btnFetchCred_Click");
 			Assert.True(Ui.WaitFor(() => Ui.Field<TextBox>("txtKey").Text == "K-7F3A9C" && State == TmsConnectionState.Connected), Log);
 			Assert.Equal("M1001", DbHelper.GetSetting("Tms_MerchantId", ""));
@@ -145,6 +145,7 @@ namespace DualQrScreen.Tests
 			Assert.Equal("Evening", item.SchedulerName);
 			Assert.Equal("18:00:00", item.StartTime);
 			Assert.True(File.Exists(item.FullPath));
+			DbHelper.ClearCatalogItems(true);
 		}
 
 		[Fact]

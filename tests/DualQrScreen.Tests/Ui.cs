@@ -7,6 +7,9 @@ using System.Threading;
 using System.Windows.Forms;
 using DualQrScreen.Common;
 
+// The tests share one window and one AppSettings.db: they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DualQrScreen.Tests
 {
 	/// <summary>
@@ -16,11 +19,13 @@ namespace DualQrScreen.Tests
 	public static class Ui
 	{
 		private static Control _marshal;
+		private static Thread _thread;
 		private static Form1 _form;
 		public static readonly List<string> Messages = new List<string>();
 		public static DialogResult Answer = DialogResult.Yes;
 		public static Func<Form, bool> OnDialog;
 		public static string[] FilesToPick;
+		private static readonly HashSet<Form> Handled = new HashSet<Form>();
 
 		/// <summary>Answers the next message boxes with the given result and records their texts.</summary>
 		public static List<string> Expect(DialogResult answer)
@@ -32,8 +37,11 @@ namespace DualQrScreen.Tests
 
 		private static void Start()
 		{
+			// A program that ended (full exit) left its registration dialogs on the old UI thread.
+			Global.Dia = null;
+			Global.Dia1 = null;
 			ManualResetEvent ready = new ManualResetEvent(false);
-			Thread thread = new Thread(() =>
+			_thread = new Thread(() =>
 			{
 				_marshal = new Control();
 				_marshal.CreateControl();
@@ -46,21 +54,42 @@ namespace DualQrScreen.Tests
 				// Application.Exit (the program's full exit) ended this loop: the next call starts anew.
 				_marshal = null;
 			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.IsBackground = true;
-			thread.Start();
+			_thread.SetApartmentState(ApartmentState.STA);
+			_thread.IsBackground = true;
+			_thread.Start();
 			ready.WaitOne();
 		}
 
 		public static void Run(Action action)
 		{
-			if (_marshal == null || _marshal.IsDisposed || !_marshal.IsHandleCreated) Start();
 			Exception error = null;
-			_marshal.Invoke((Action)(() =>
+			bool done = false;
+			Action wrapped = () =>
 			{
 				try { action(); }
 				catch (Exception e) { error = e; }
-			}));
+				done = true;
+			};
+			if (Thread.CurrentThread == _thread) wrapped();
+			while (!done)
+			{
+				// A loop that the program's full exit ended (or whose marshalling control it disposed)
+				// runs nothing more: start a new one.
+				if (_thread == null || !_thread.IsAlive || _marshal == null || _marshal.IsDisposed || !_marshal.IsHandleCreated) Start();
+				Control marshal = _marshal;
+				Thread thread = _thread;
+				try
+				{
+					marshal.BeginInvoke(wrapped);
+				}
+				catch (Exception)
+				{
+					_marshal = null;
+					continue;
+				}
+				while (!done && thread.IsAlive && !marshal.IsDisposed) Thread.Sleep(10);
+				if (!done) _marshal = null;
+			}
 			if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error is TargetInvocationException ? error.InnerException : error).Throw();
 		}
 
@@ -128,9 +157,15 @@ namespace DualQrScreen.Tests
 					typeof(FileDialog).GetField("fileNames", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fileDialog, FilesToPick);
 					dialog.DialogResult = FilesToPick == null ? DialogResult.Cancel : DialogResult.OK;
 				}
-				else if (OnDialog == null || !OnDialog(dialog))
+				else if (Handled.Add(dialog))
 				{
-					dialog.DialogResult = DialogResult.Cancel;
+					dialog.FormClosed += (s, e) => Handled.Remove(dialog);
+					// Posted, not run here: Mono does not tick a timer again while its handler runs, and
+					// a handler may open the next dialog.
+					dialog.BeginInvoke((Action)(() =>
+					{
+						if (OnDialog == null || !OnDialog(dialog)) dialog.DialogResult = DialogResult.Cancel;
+					}));
 				}
 			}
 		}

@@ -71,15 +71,12 @@ namespace DualQrScreen.Tests
 
 		/// <summary>
 		/// The console starts its client from Application.StartupPath (under the test host, the
-		/// host's folder): link the stand-in's launcher there, and give it a free port.
+		/// host's folder): link this checkout's stand-in launcher there, and give it a free port.
 		/// </summary>
 		public static void PrepareClient()
 		{
 			string link = Path.Combine(Application.StartupPath, EncodedStrings.Pool.Get(5420));
-			if (!File.Exists(link))
-			{
-				Process.Start(new ProcessStartInfo("ln", $"-sf \"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, EncodedStrings.Pool.Get(5420))}\" \"{link}\"") { UseShellExecute = false }).WaitForExit();
-			}
+			Process.Start(new ProcessStartInfo("ln", $"-sfn \"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, EncodedStrings.Pool.Get(5420))}\" \"{link}\"") { UseShellExecute = false }).WaitForExit();
 			DbHelper.SaveSetting("ClientHttpPort", FreePort().ToString());
 		}
 	}

@@ -144,9 +144,6 @@ namespace DualQrScreen
 
 	public class TmsPacketRequest
 	{
-		public string Action { get; set; }
-		public string Token { get; set; }
-		public string Timestamp { get; set; }
 		public string UniqueTransectionNo { get; set; }
 	}
 

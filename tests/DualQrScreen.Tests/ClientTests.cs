@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using DualQrScreen.Common;
@@ -23,8 +24,9 @@ namespace DualQrScreen.Tests
 			Assert.True(Ui.WaitFor(Running), "client did not start");
 			Assert.True(Ui.WaitFor(() => Ui.Field<ToolStripStatusLabel>("statusClient").Text == EncodedStrings.Pool.Get(4190), 10));
 
+			int before = Process.GetProcessesByName(EncodedStrings.Pool.Get(3768)).Single().Id;
 			Ui.Call("menuClientRestart_Click", null, System.EventArgs.Empty);
-			Assert.True(Ui.WaitFor(Running), "client did not come back after restart");
+			Assert.True(Ui.WaitFor(() => Process.GetProcessesByName(EncodedStrings.Pool.Get(3768)).Any(p => p.Id != before) && System.Threading.Tasks.Task.Run(DbHelper.IsTmsApiAvailable).Result), "no new client answers after restart");
 
 			var messages = Ui.Expect(DialogResult.Yes);
 			Ui.Call("btnToggleClient_Click", null, System.EventArgs.Empty);

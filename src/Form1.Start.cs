@@ -104,7 +104,6 @@ namespace DualQrScreen
 			if (_isFullExit || e.CloseReason != CloseReason.UserClosing) return;
 			e.Cancel = true;
 			Hide();
-			ShowInTaskbar = false;
 		}
 
 		public void PerformFullCleanExit()

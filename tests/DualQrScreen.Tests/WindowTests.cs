@@ -144,8 +144,17 @@ namespace DualQrScreen.Tests
 		public void ClosingHidesToTheTrayAndTheTrayMenuBringsItBack()
 		{
 			Form1 form = Ui.Form;
+			int loads = 0;
+			Ui.Run(() => form.Load += (s, e) => loads++);
+			FieldInfo remaining = typeof(RegistrationManager).GetField("_remainingSeconds", BindingFlags.Static | BindingFlags.NonPublic);
+			Ui.Run(() => remaining.SetValue(null, 300));
 			Ui.Run(() => form.Close());
 			Assert.False(Ui.Run(() => form.IsDisposed || form.Visible));
+			Ui.Click("notifyIconAdmin_DoubleClick");
+			Assert.True(Ui.Run(() => form.Visible));
+			Assert.Equal(0, loads);
+			Assert.True(Ui.Run(() => (int)remaining.GetValue(null)) <= 300);
+			Ui.Run(() => form.Close());
 			Ui.Click("menuPortSetting_Click");
 			Assert.True(Ui.Run(() => form.Visible));
 			Assert.Same(Ui.Field<TabPage>("tabSettings"), Ui.Run(() => Tabs.SelectedTab));

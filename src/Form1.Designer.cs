@@ -288,7 +288,7 @@ namespace DualQrScreen
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
                     string unitSuffix = rbCm.Checked ? "cm" : rbPx.Checked ? "px" : "in";
-                    ApplyCalculatedPercentages(currentAdsPct, currentHtmlPct,
+                    ApplyCalculatedPercentages(currentAdsPct * 100m, currentHtmlPct * 100m,
                         $"Total size: {numTotalW.Value}w × {numHeight.Value}h {unitSuffix}");
                 }
             }

@@ -116,6 +116,7 @@ namespace DualQrScreen
                     d.StartTime,
                     d.EndTime,
                     d.Duration,
+                    d.DurationSeconds,
                     d.TotalFramesRead,
                     d.AlarmTriggers,
                     d.AlarmDuration,

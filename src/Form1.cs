@@ -275,6 +275,7 @@ namespace DualQrScreen
 			}
 			this._wasClientRunningLastCheck = flag;
 			this.UpdateClientRunningStatus();
+			this.PollTmsStatusAsync();
 			this.PollClientActivity();
 		}
 

@@ -2,9 +2,11 @@
 // J3, J10, J11, J12). It renders nothing. While it runs it:
 //   - holds the client's mutex and runs under the client's process name (the console's build copies
 //     this apphost beside a launcher script, both under the names the console looks for);
-//   - serves the client's HTTP API on 127.0.0.1 and the ClientHttpPort setting of AppSettings.db:
+//   - serves the client's HTTP API on 127.0.0.1 (called as 127.0.0.1 and as localhost) and the
+//     ClientHttpPort setting of AppSettings.db:
 //     POST /ExternalService.aspx, POST /api/client/{endpoint}?status=, GET /api/client/activity?sinceId=,
-//     POST /api/client/activity/clear; each request is one row of the ClientActivityLog table;
+//     POST /api/client/activity/clear; each request is one row of the ClientActivityLog table, and
+//     the activity answer lists those rows;
 //   - "plays" the active catalog rows in position order, one each ImageDurationSeconds, and for each
 //     play writes a Statistics row and sends its StatisticsModel JSON to the console's
 //     DualQrScreenAdminIpc pipe.
@@ -67,8 +69,17 @@ async Task Serve(HttpListenerContext context)
 	}
 	else if (request.HttpMethod == "GET" && path == "/api/client/activity")
 	{
+		// The state from the activity manager; the records are the ClientActivityLog rows, so that
+		// the console's HTTP and database pollers see one record under one id.
 		long.TryParse(request.QueryString["sinceId"], out long sinceId);
-		answer = ClientActivityManager.GetSnapshot(sinceId);
+		ClientActivityResponse snapshot = ClientActivityManager.GetSnapshot(long.MaxValue);
+		using SqliteConnection conn = new SqliteConnection(connectionString);
+		conn.Open();
+		SqliteCommand cmd = new SqliteCommand("SELECT * FROM (SELECT Id, Date, Key1, Key2, Value FROM ClientActivityLog WHERE Id > $id ORDER BY Id DESC LIMIT 100) ORDER BY Id", conn);
+		cmd.Parameters.AddWithValue("$id", sinceId);
+		SqliteDataReader reader = cmd.ExecuteReader();
+		while (reader.Read()) snapshot.Activities.Add(new ClientActivityItem { Id = reader.GetInt64(0), Timestamp = reader[1].ToString(), ActivityType = reader[2].ToString(), Details = reader[3] + " " + reader[4], CurrentState = snapshot.CurrentState });
+		answer = snapshot;
 	}
 	else if (request.HttpMethod == "POST" && path == "/api/client/activity/clear")
 	{
@@ -141,7 +152,10 @@ async Task Play()
 }
 
 HttpListener listener = new HttpListener();
-listener.Prefixes.Add("http://127.0.0.1:" + Setting("ClientHttpPort", "8080") + "/");
+string port = Setting("ClientHttpPort", "8080");
+// The console calls it both as 127.0.0.1 and as localhost (NotifyClientAsync, PollTmsStatusAsync).
+listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+listener.Prefixes.Add("http://localhost:" + port + "/");
 listener.Start();
 ClientActivityManager.Log("Start", "Client screen stand-in listening", "Running");
 _ = Task.Run(Play);

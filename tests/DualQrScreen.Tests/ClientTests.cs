@@ -94,6 +94,34 @@ namespace DualQrScreen.Tests
 		}
 
 		[Fact]
+		public void LivePanelFollowsTheClientAndEachActivityShowsOnce()
+		{
+			StartClient();
+			Label status = Ui.Field<Label>("lblLiveClientStatus");
+			Assert.True(Ui.WaitFor(() => status.Text.EndsWith(" RUNNING") && !status.Text.Contains("NOT") && Ui.Field<Label>("lblLiveMode").Text.StartsWith("Client State: ")), Ui.Run(() => status.Text));
+			string probe = "Once" + Guid.NewGuid().ToString("N");
+			Ui.Run(() => { Ui.Field<TextBox>("txtApiJsonRequest").Text = "{\"ScreenName\":\"" + probe + "\"}"; });
+			Ui.Click("btnSendApiRequest_Click");
+			TextBox log = Ui.Field<TextBox>("txtClientActivityLog");
+			Assert.True(Ui.WaitFor(() => log.Text.Contains(probe)));
+			System.Threading.Thread.Sleep(4500);
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(Ui.Run(() => log.Text), probe));
+			StopClient();
+			Assert.True(Ui.WaitFor(() => status.Text.EndsWith("NOT RUNNING")), Ui.Run(() => status.Text));
+		}
+
+		[Fact]
+		public void StatisticsRowsShowTheirDurationInSeconds()
+		{
+			DbHelperTests.AddStatistic(DateTime.Now, 5, "DurationRow");
+			Ui.Run(() => Ui.Field<TabControl>("tabControlMain").SelectedTab = Ui.Field<TabPage>("tabStatistics"));
+			Ui.Run(() => { Ui.Field<TextBox>("txtStatsSearch").Text = "DurationRow"; });
+			DataGridView grid = Ui.Field<DataGridView>("dgvStatistics");
+			Assert.Equal("10", Ui.Run(() => grid.Rows[0].Cells["colDuration"].FormattedValue));
+			Ui.Click("btnStatsReset_Click");
+		}
+
+		[Fact]
 		public void PlayedMediaStatisticsReachTheConsoleAndTheTms()
 		{
 			TmsTests.Connect();

@@ -75,13 +75,17 @@ namespace DualQrScreen.Tests
 		}
 
 		[Fact]
-		public void CustomDimensionsOpenFromTheSquareAdsMenu()
+		public void CustomDimensionsAppliesTheCalculatedPercents()
 		{
-			bool seen = false;
+			string ads = null;
+			Ui.Run(() => Ui.Field<ComboBox>("cmbSplitOrientation").SelectedIndex = 1);
 			Ui.OnDialog = dialog =>
 			{
-				seen = dialog.Controls.OfType<Button>().Any(b => b.Text == "Apply Dimensions");
-				dialog.DialogResult = DialogResult.Cancel;
+				NumericUpDown[] sizes = dialog.Controls.OfType<GroupBox>().Single().Controls.OfType<NumericUpDown>().ToArray();
+				sizes[0].Value = 240;
+				sizes[1].Value = 40;
+				ads = dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()).Single(l => l.Text.StartsWith("Total Ads")).Text;
+				dialog.DialogResult = DialogResult.OK;
 				return true;
 			};
 			try
@@ -92,7 +96,9 @@ namespace DualQrScreen.Tests
 			{
 				Ui.OnDialog = null;
 			}
-			Assert.True(seen);
+			Assert.Contains("33.33", ads);
+			Assert.Equal(33.3333m, Ui.Run(() => Ui.Field<NumericUpDown>("numSplitAdsPercent").Value));
+			Assert.Equal(66.6667m, Ui.Run(() => Ui.Field<NumericUpDown>("numSplitHtmlPercent").Value));
 		}
 
 		[Fact]

@@ -362,6 +362,8 @@ namespace DualQrScreen
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvScheduleCatalog_ActionDropDownClosed(object sender, System.EventArgs e)
         {
+            // A pick made while browsing was ignored by the commit handler, so it runs here.
+            if (_scheduleActionIsKeyboardBrowsing && sender is System.Windows.Forms.ComboBox cb) ExecuteSelectedScheduleCatalogAction(cb);
             _scheduleActionIsKeyboardBrowsing = false;
         }
 
@@ -370,7 +372,7 @@ namespace DualQrScreen
         {
             // Arrow and page keys commit a selection on every step while the list is browsed, so
             // commits made while browsing are ignored; Enter in the key-down handler or closing
-            // the drop-down ends browsing.
+            // the drop-down ends browsing and runs the pick.
             if (_scheduleActionIsKeyboardBrowsing) return;
             if (sender is System.Windows.Forms.ComboBox cb)
             {

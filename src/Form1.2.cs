@@ -214,13 +214,17 @@ namespace DualQrScreen
                     {
                         // The sort check runs when the drag actually starts, not on mouse down, so
                         // a simple click never shows the prompts. If the user declines, the drag
-                        // is disarmed.
+                        // is disarmed. Its reload or re-sort may move the pressed item, so the
+                        // item's row is found again by Id.
+                        long draggedId = (dgvCatalog.Rows[_dragDropFromIndex].DataBoundItem as CatalogItem)?.Id ?? -1;
                         if (!EnsureCatalogSortedByPosition())
                         {
                             _dragDropFromIndex = -1;
                             _dragBoxFromMouseDown = Rectangle.Empty;
                             return;
                         }
+                        _dragDropFromIndex = (dgvCatalog.DataSource as List<CatalogItem>)?.FindIndex(i => i.Id == draggedId) ?? -1;
+                        if (_dragDropFromIndex < 0) return;
 
                         DataGridViewRow draggedRow = dgvCatalog.Rows[_dragDropFromIndex];
                         // The box is cleared before DoDragDrop, so further mouse moves during this
@@ -329,13 +333,13 @@ namespace DualQrScreen
                 // Minimum and Maximum are set before Value in this initializer because
                 // NumericUpDown rejects a value outside its range. The suggested value is the next
                 // free position, clamped to at least 1 when the table is empty. It goes above 9999
-                // only if the stored maximum does.
+                // only if the stored maximum does, and the range then grows to hold it.
                 NumericUpDown numPos = new NumericUpDown()
                 {
                     Location = new Point(20, 110),
                     Size = new Size(120, 25),
                     Minimum = 1,
-                    Maximum = 9999,
+                    Maximum = Math.Max(9999, nextPos),
                     Value = nextPos
                 };
 
@@ -448,15 +452,15 @@ namespace DualQrScreen
                     if (!File.Exists(destPath) || !string.Equals(Path.GetFullPath(srcPath), Path.GetFullPath(destPath),
                             StringComparison.OrdinalIgnoreCase))
                     {
-                        // A failed copy does not stop the batch. The entry is still validated
-                        // against whatever is at destPath and then inserted.
+                        // A failed copy does not stop the batch, but its file is skipped: no entry
+                        // points at a missing or stale file at destPath.
                         try
                         {
                             File.Copy(srcPath, destPath, true);
                         }
                         catch
                         {
-                            /* skip */
+                            continue;
                         }
                     }
 

@@ -149,10 +149,9 @@ namespace DualQrScreen
                         // are. Otherwise an existing file of the same name is overwritten.
                         if (!File.Exists(destPath) || !string.Equals(Path.GetFullPath(sourcePath), Path.GetFullPath(destPath), StringComparison.OrdinalIgnoreCase))
                         {
-                            // A failed copy does not stop the batch. The validation below still
-                            // runs on destPath, and a missing or partial file is recorded as
-                            // damaged.
-                            try { File.Copy(sourcePath, destPath, true); } catch { }
+                            // A failed copy does not stop the batch, but its file is skipped:
+                            // an older file of the same name at destPath is not recorded for it.
+                            try { File.Copy(sourcePath, destPath, true); } catch { continue; }
                         }
 
                         int isDamaged = 0;

@@ -303,6 +303,8 @@ namespace DualQrScreen
             {
                 var menu = new ContextMenuStrip();
                 menu.Font = new Font(menu.Font.FontFamily, 9.5f);
+                // Each click builds a new menu, so it is released once it has closed.
+                menu.Closed += (s, ev) => BeginInvoke(new Action(menu.Dispose));
 
                 bool isVerticalSplit = (cmbSplitOrientation.SelectedIndex == 1);
                 string dimensionLabel = isVerticalSplit ? "Width" : "Height";

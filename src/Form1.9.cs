@@ -252,13 +252,16 @@ namespace DualQrScreen
                         // is off, an empty or corrupt archive goes straight to
                         // ExtractAndFlattenZip, and any exception it throws is caught by the outer
                         // handler for this item.
-                        ExtractAndFlattenZip(reSysFile, htmlSaveDir);
+                        string[] fromArchive = ExtractAndFlattenZip(reSysFile, htmlSaveDir);
 
                         // The downloaded zip is removed even if it cannot be deleted, and the
                         // failure is ignored. Its contents are already in htmlSaveDir.
                         try { File.Delete(reSysFile); } catch { }
                         // 5. 解压后扫描文件夹中所有 HTML 进行入库
-                        var htmlFiles = Directory.GetFiles(htmlSaveDir, "*.html", SearchOption.AllDirectories);
+                        // Only this archive's files are taken, so HTML files left from earlier
+                        // archives or packets are not inserted again.
+                        var htmlFiles = Array.FindAll(Directory.GetFiles(htmlSaveDir, "*.html", SearchOption.AllDirectories),
+                            f => Array.IndexOf(fromArchive, Path.GetFullPath(f)) >= 0);
                         foreach (var htmlFile in htmlFiles)
                         {
                             var html_name_no_ext = Path.GetFileNameWithoutExtension(htmlFile);

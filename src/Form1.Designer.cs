@@ -193,7 +193,7 @@ namespace DualQrScreen
                 Action updateCalculations = () =>
                 {
                     List<string> errors = new List<string>();
-                    bool aspectOk       = (numTotalW.Value / numHeight.Value) >= 4.0m;
+                    bool aspectOk       = (isVertical ? numTotalW.Value / numHeight.Value : numHeight.Value / numTotalW.Value) >= 4.0m;
                     if (!aspectOk) errors.Add("Aspect ratio must be at least 4:1.");
 
                     decimal adSz = 0m;
@@ -211,7 +211,7 @@ namespace DualQrScreen
                     if (!isVertical && chkSquare.Checked && numHeight.Value <= numTotalW.Value)
                         errors.Add("Total height must be greater than total width for horizontal layout.");
 
-                    decimal adsSpace       = Math.Round(isVertical ? (adSz * 2m) : adSz, 2);
+                    decimal adsSpace       = Math.Round(adSz * 2m, 2);
                     decimal halfSpace      = isVertical ? (numTotalW.Value - adsSpace) / 2m : (numHeight.Value - adsSpace) / 2m;
                     decimal landSpace      = Math.Round(halfSpace * 0.475m, 2);
                     decimal htmlSpace      = Math.Round(halfSpace * 0.525m, 2);
@@ -269,7 +269,7 @@ namespace DualQrScreen
                     if (!isVertical && chkSquare.Checked)
                     {
                         if (numHeight.Value <= numTotalW.Value) { SystemSounds.Beep.Play(); numHeight.Value = numTotalW.Value + 0.01m; }
-                        if (numTotalW.Value < 4.0m) numTotalW.Value = 4.0m;
+                        if (numHeight.Value < 4.0m) numHeight.Value = 4.0m;
                     }
                     updateCalculations();
                 };

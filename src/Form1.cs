@@ -321,7 +321,9 @@ namespace DualQrScreen
 			}
 			// Fallback when the mutex probe is inconclusive: any process with the client's name
 			// counts as running, so a client that never created the mutex is still detected.
-			return Process.GetProcessesByName(EncodedStrings.Pool.Get(3768)).Length != 0;
+			Process[] clients = Process.GetProcessesByName(EncodedStrings.Pool.Get(3768));
+			foreach (Process client in clients) client.Dispose();
+			return clients.Length != 0;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

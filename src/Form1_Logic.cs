@@ -185,14 +185,16 @@ namespace DualQrScreen
 
         private void dgvHtmlZip_ActionDropDownClosed(object sender, EventArgs e)
         {
-            // Closing the drop-down ends browsing, so a later mouse pick is acted on again.
+            // Closing the drop-down ends browsing and runs the pick that the commit handler
+            // ignored, so a later mouse pick is acted on again.
+            if (_htmlActionIsKeyboardBrowsing && sender is ComboBox cb) ExecuteSelectedHtmlAction(cb);
             _htmlActionIsKeyboardBrowsing = false;
         }
 
         private void dgvHtmlZip_ActionSelectionChangeCommitted(object sender, EventArgs e)
         {
-            // Selections made with the arrow keys are ignored here. They run only when confirmed
-            // with Enter.
+            // Selections made with the arrow keys are ignored here. They run when confirmed with
+            // Enter or when the drop-down closes.
             if (_htmlActionIsKeyboardBrowsing)
                 return;
 
@@ -322,10 +324,11 @@ namespace DualQrScreen
                     // single file and overwrites a file of the same name.
                     if (ext == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12946) || ext == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12958) || ext == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12970) || ext == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12980))
                     {
-                        ExtractAndFlattenZip(selectedPath, htmlDir);
-                        // The whole target folder is scanned recursively after extraction. Files
-                        // that are already there match as well and get inserted again as new rows.
-                        string[] extracted = Directory.GetFiles(htmlDir, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12992), SearchOption.AllDirectories);
+                        string[] fromArchive = ExtractAndFlattenZip(selectedPath, htmlDir);
+                        // The whole target folder is scanned recursively after extraction, and only
+                        // the files from this archive are taken: earlier imports keep their rows.
+                        string[] extracted = Array.FindAll(Directory.GetFiles(htmlDir, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12992), SearchOption.AllDirectories),
+                            f => Array.IndexOf(fromArchive, Path.GetFullPath(f)) >= 0);
                         htmlFiles.AddRange(extracted);
                     }
                     else
@@ -370,9 +373,9 @@ namespace DualQrScreen
         /// <summary>
         /// Extracts into a uniquely named temporary subfolder, then copies its contents into
         /// targetDir. The temporary folder is always removed, even on failure, and any cleanup
-        /// error is ignored.
+        /// error is ignored. Returns the full paths of the files it put into targetDir.
         /// </summary>
-        private static void ExtractAndFlattenZip(string zipPath, string targetDir)
+        private static string[] ExtractAndFlattenZip(string zipPath, string targetDir)
         {
             DbHelper.CreateDirectoryWithFullControl(targetDir);
             string tempExtractDir = Path.Combine(targetDir, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(13142) + Guid.NewGuid().ToString(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(13158)));
@@ -404,6 +407,8 @@ namespace DualQrScreen
                 }
 
                 CopyDirectoryContents(currentSearchPath, targetDir);
+                return Array.ConvertAll(Directory.GetFiles(currentSearchPath, "*", SearchOption.AllDirectories),
+                    f => Path.GetFullPath(Path.Combine(targetDir, f.Substring(currentSearchPath.Length + 1))));
             }
             finally
             {

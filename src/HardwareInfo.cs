@@ -83,7 +83,7 @@ namespace DualQrScreen
                 {
                     foreach (ManagementObject obj in searcher.Get())
                     {
-                        string uuid = obj["SerialNumber"]?.ToString()?.Trim();
+                        string uuid = obj["UUID"]?.ToString()?.Trim();
                         if (!string.IsNullOrEmpty(uuid) && !uuid.Equals("FFFFFFFF-FFFF-FFFF-FFFF-FFFFFFFFFFFF", StringComparison.OrdinalIgnoreCase))
                         {
                             return uuid;

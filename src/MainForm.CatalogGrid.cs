@@ -262,6 +262,8 @@ namespace DualQrScreen
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_ActionDropDownClosed(object sender, EventArgs e)
         {
+            // A pick made while browsing was ignored by the commit handler, so it runs here.
+            if (_catalogActionIsKeyboardBrowsing && sender is ComboBox cb) ExecuteSelectedCatalogAction(cb);
             _catalogActionIsKeyboardBrowsing = false;
         }
 

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DualQrScreen.Common;
 using Xunit;
@@ -75,6 +76,25 @@ namespace DualQrScreen.Tests
 			Assert.Equal(0, added.IsDamaged);
 			Assert.Equal(1, Ui.Run(() => Grid.Rows.Count));
 			Assert.Single(messages);
+
+			// Past position 9999 the dialog still opens and suggests the next position.
+			DbHelper.InsertCatalogItem(new CatalogItem { ImageName = "last", Position = 9999, IsManual = 1 });
+			decimal suggested = 0;
+			Ui.OnDialog = dialog =>
+			{
+				NumericUpDown position = dialog.Controls.OfType<NumericUpDown>().FirstOrDefault();
+				if (position != null) suggested = position.Value;
+				return false;
+			};
+			try
+			{
+				Ui.Click("btnAddMedia_Click");
+			}
+			finally
+			{
+				Ui.OnDialog = null;
+			}
+			Assert.Equal(10000m, suggested);
 		}
 
 		[Fact]
@@ -112,6 +132,36 @@ namespace DualQrScreen.Tests
 			Ui.SetField("_dragDropFromIndex", 1);
 			Move("dgvCatalog_DragDrop", Grid, new DragEventArgs(new DataObject(), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move));
 			Assert.Equal(new[] { "a1", "c2", "d3", "b4", "e5" }, Order());
+		}
+
+		[Fact]
+		public void DraggingAFilteredRowMovesThatItemAfterTheReload()
+		{
+			Seed("apple", "berry", "cherry", "date");
+			Ui.Run(() => { Ui.Field<TextBox>("txtSearchCatalog").Text = "cherry"; });
+			Point press = Ui.Run(() =>
+			{
+				Rectangle cell = Grid.GetCellDisplayRectangle(3, 0, false);
+				return new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
+			});
+			Ui.Call("dgvCatalog_MouseDown", Grid, new MouseEventArgs(MouseButtons.Left, 1, press.X, press.Y, 0));
+			// The prompt to clear the filter is answered Yes. Mono's drag loop then runs until a button
+			// is released: one is posted to it once the drag has begun, and the drop comes below.
+			Ui.Expect(DialogResult.Yes);
+			Timer release = Ui.Run(() => new Timer { Interval = 50 });
+			release.Tick += (s, e) =>
+			{
+				if (Ui.Field<Rectangle>("_dragBoxFromMouseDown") != Rectangle.Empty) return;
+				release.Dispose();
+				Type xplatUi = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+				Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+				xplatUi.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null).Invoke(null, new object[] { Grid.Handle, Enum.ToObject(msg, 0x0202), IntPtr.Zero, IntPtr.Zero });
+			};
+			Ui.Run(release.Start);
+			Ui.Call("dgvCatalog_MouseMove", Grid, new MouseEventArgs(MouseButtons.Left, 1, press.X + 40, press.Y + 40, 0));
+			Point target = Ui.Run(() => Grid.PointToScreen(press));
+			Move("dgvCatalog_DragDrop", Grid, new DragEventArgs(new DataObject(), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move));
+			Assert.Equal(new[] { "cherry1", "apple2", "berry3", "date4" }, Order());
 		}
 
 		[Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -33,7 +34,10 @@ namespace DualQrScreen.Tests
 				ComboBox action = new ComboBox();
 				action.Items.Add(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5654));
 				action.SelectedIndex = 0;
-				Ui.Call("ExecuteSelectedScheduleCatalogAction", action);
+				// Browsed to with the arrow keys, then picked: the pick runs when the list closes.
+				Ui.Call("dgvScheduleCatalog_ActionPreviewKeyDown", action, new PreviewKeyDownEventArgs(Keys.Down));
+				Ui.Call("dgvScheduleCatalog_ActionSelectionChangeCommitted", action, EventArgs.Empty);
+				Ui.Call("dgvScheduleCatalog_ActionDropDownClosed", action, EventArgs.Empty);
 			});
 			Assert.True(Ui.WaitFor(() => File.Exists(IniManager.IniFilePath) && File.ReadAllText(IniManager.IniFilePath).Contains("[Scheduled_Catalog_31]")));
 			Assert.Contains("StartTime=06:00:00", File.ReadAllText(IniManager.IniFilePath));

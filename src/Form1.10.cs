@@ -343,10 +343,11 @@ namespace DualQrScreen
                     }
                     catch
                     {
+                        candidates.Clear();
                     }
                     // The typed model is tried first; the dynamic walk runs only when the typed
-                    // parse yields no candidates, including when it threw and the exception was
-                    // swallowed above.
+                    // parse yields no candidates, including when it threw and the partial list
+                    // was dropped above.
                     if (candidates.Count == 0)
                     {
                         ParseDynamicScheduleJson(json, candidates, "", "", "", "", "", "", "", "");
@@ -470,7 +471,7 @@ namespace DualQrScreen
                                 ImageId = candidate.ImageId ?? "",
                                 ImageName = candidate.ImageName ?? "",
                                 Position = ((candidate.Position > 0) ? candidate.Position : 1),
-                                OriginalFileName = (candidate.FileName ?? storeFileName),
+                                OriginalFileName = (string.IsNullOrEmpty(candidate.FileName) ? storeFileName : candidate.FileName),
                                 StoreFileName = storeFileName,
                                 Active = 1,
                                 IsManual = 0,

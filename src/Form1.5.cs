@@ -109,6 +109,8 @@ namespace DualQrScreen
                 if (!string.IsNullOrEmpty(uri.AbsolutePath) && uri.AbsolutePath != "/")
                 {
                     apiEndpoint = uri.AbsolutePath;
+                    // The path is the endpoint, so the base keeps only scheme, host and port.
+                    apiBaseUrl = uri.GetLeftPart(UriPartial.Authority).Replace("wss://", "https://").Replace("ws://", "http://");
                 }
             }
             catch { }
@@ -342,6 +344,7 @@ namespace DualQrScreen
                     string posName = txtPosName?.Text.Trim() ?? "";
                     string serial = !string.IsNullOrEmpty(_tmsSerialId) ? _tmsSerialId : txtUniqueNumber?.Text.Trim() ?? "";
                     bool clientRunning = IsClientRunning();
+                    var processor = _wsProcessor;
 
                     // This runs on every tick while connected. Exceptions inside the task are not
                     // caught by the surrounding try.
@@ -360,7 +363,7 @@ namespace DualQrScreen
                             {
                                 Action = "ClientRealtimeUpdate",
                                 Token = key,
-                                Timestamp = DateTime.Now.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'")
+                                Timestamp = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'")
                             },
                             Body = new
                             {
@@ -372,10 +375,9 @@ namespace DualQrScreen
                                 ClientStatus = clientRunning ? "Online" : "Offline"
                             }
                         };
-                        // _wsProcessor is the field itself, not a captured copy. A disconnect that
-                        // sets it to null before this line runs leads to a null dereference inside
-                        // the task.
-                        await _wsProcessor.SendPacketAsync("ClientRealtimeUpdate", request);
+                        // The processor is the copy taken on the UI thread, so a disconnect that
+                        // clears _wsProcessor meanwhile does not leave a null here.
+                        await processor.SendPacketAsync("ClientRealtimeUpdate", request);
                     });
                 }
             }
@@ -510,6 +512,8 @@ namespace DualQrScreen
                 if (!string.IsNullOrEmpty(uri.AbsolutePath) && uri.AbsolutePath != "/")
                 {
                     apiEndpoint = uri.AbsolutePath;
+                    // The path is the endpoint, so the base keeps only scheme, host and port.
+                    apiBaseUrl = uri.GetLeftPart(UriPartial.Authority).Replace("wss://", "https://").Replace("ws://", "http://");
                 }
             }
             catch { }
@@ -600,28 +604,29 @@ namespace DualQrScreen
                             // product_code is presumably the conflict key. Re-sending a product
                             // replaces the whole row, including description, which is set to empty
                             // every time.
-                            SQLiteCommand cmd = new SQLiteCommand(@"
+                            using (SQLiteCommand cmd = new SQLiteCommand(@"
                                 INSERT OR REPLACE INTO products (product_code, product_name, image_path, description, channel, price, product_quantity, dispense_time, enable) 
-                                VALUES (@code, @name, @img, @desc, @chan, @price, @qty, @disp, @enable)", col, trans);
-
-                            foreach (var c in candidates)
+                                VALUES (@code, @name, @img, @desc, @chan, @price, @qty, @disp, @enable)", col, trans))
                             {
-                                cmd.Parameters.Clear();
-                                // Missing fields get defaults: code "0", channel 0, price 0,
-                                // quantity 0, dispense time "5", enable 0. A product whose status
-                                // fails to parse is stored as disabled.
-                                cmd.Parameters.AddWithValue("@code", c.ProductCode ?? "0");
-                                cmd.Parameters.AddWithValue("@name", c.ProductName ?? "สินค้าไม่มีชื่อ");
-                                cmd.Parameters.AddWithValue("@img", c.ImagePath ?? "");
-                                cmd.Parameters.AddWithValue("@desc", "");
-                                cmd.Parameters.AddWithValue("@chan", int.TryParse(c.ChannelCode, out int ch) ? ch : 0);
-                                // decimal.TryParse uses the current culture, so a "12,50" style
-                                // price depends on the system locale.
-                                cmd.Parameters.AddWithValue("@price", decimal.TryParse(c.Price, out decimal pr) ? pr : 0.0m);
-                                cmd.Parameters.AddWithValue("@qty", int.TryParse(c.ProductQuantity, out int q) ? q : 0);
-                                cmd.Parameters.AddWithValue("@disp", c.DispenseTime ?? "5");
-                                cmd.Parameters.AddWithValue("@enable", int.TryParse(c.EnableStatus, out int en) ? en : 0);
-                                cmd.ExecuteNonQuery();
+                                foreach (var c in candidates)
+                                {
+                                    cmd.Parameters.Clear();
+                                    // Missing fields get defaults: code "0", channel 0, price 0,
+                                    // quantity 0, dispense time "5", enable 0. A product whose status
+                                    // fails to parse is stored as disabled.
+                                    cmd.Parameters.AddWithValue("@code", c.ProductCode ?? "0");
+                                    cmd.Parameters.AddWithValue("@name", c.ProductName ?? "สินค้าไม่มีชื่อ");
+                                    cmd.Parameters.AddWithValue("@img", c.ImagePath ?? "");
+                                    cmd.Parameters.AddWithValue("@desc", "");
+                                    cmd.Parameters.AddWithValue("@chan", int.TryParse(c.ChannelCode, out int ch) ? ch : 0);
+                                    // decimal.TryParse uses the current culture, so a "12,50" style
+                                    // price depends on the system locale.
+                                    cmd.Parameters.AddWithValue("@price", decimal.TryParse(c.Price, out decimal pr) ? pr : 0.0m);
+                                    cmd.Parameters.AddWithValue("@qty", int.TryParse(c.ProductQuantity, out int q) ? q : 0);
+                                    cmd.Parameters.AddWithValue("@disp", c.DispenseTime ?? "5");
+                                    cmd.Parameters.AddWithValue("@enable", int.TryParse(c.EnableStatus, out int en) ? en : 0);
+                                    cmd.ExecuteNonQuery();
+                                }
                             }
 
                             trans.Commit();
@@ -647,10 +652,11 @@ namespace DualQrScreen
                             string val = attr.Value;
                             if (!string.IsNullOrEmpty(val) && (val.StartsWith("http", StringComparison.OrdinalIgnoreCase) || val.ToLower().Contains(".mp4") || val.ToLower().Contains(".jpg") || val.ToLower().Contains(".png") || val.ToLower().Contains(".zip") || val.ToLower().Contains(".gif")))
                             {
-                                string screenName = attr.Value.ToLower();
-                                // "ad" is a substring of "ads", and also of many ordinary words.
-                                // Any value containing "ad", "pro" or "hot" is saved as the
-                                // _AD.mp4 name, whatever its real type.
+                                string screenName = attr.Key.ToLower();
+                                // The attribute's key names the screen, as the catalog name does
+                                // for schedules: a key containing "ad", "pro" or "hot" saves the
+                                // media as the _AD.mp4 name. Words in the URL, such as "download",
+                                // do not count.
                                 if (screenName.Contains("ads") || screenName.Contains("ad") || screenName.Contains("presale") || screenName.Contains("hot") || screenName.Contains("pro") || screenName.Contains("catalog"))
                                 {
                                     // The file name comes from the product code, falling back to

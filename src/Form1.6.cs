@@ -191,8 +191,8 @@ namespace DualQrScreen
         private async void btnClearActivityLog_Click(object sender, EventArgs e)
         {
             try {
-                // The call is not awaited; the local buffer is cleared at once, whether or not the
-                // DB clear has finished.
+                // The DB clear is synchronous, so the local buffer is cleared after it has
+                // finished; a failed clear skips the rest.
                 DbHelper.ClearClientActivityLog(); 
                 // DB 클리어 후 로컬 보관 로그도 확실하게 비우기
                 _clientActivityLogs.Clear();

@@ -121,8 +121,8 @@ namespace DualQrScreen
         }
 
         /// <summary>
-        /// Both statistics timers only reload the statistics view, so either tick refreshes the
-        /// same data.
+        /// Both statistics timers reload the statistics view; the flush tick also sends the
+        /// unsent statistics over the socket.
         /// </summary>
         private void timerStatsLoad_Tick()
         {
@@ -131,6 +131,7 @@ namespace DualQrScreen
 
         private void timerStatsFlush_Tick()
         {
+            _ = FlushUnsentStatisticsAsync();
             LoadStatisticsData();
         }
     }

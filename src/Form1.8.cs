@@ -165,7 +165,10 @@ namespace DualQrScreen
                     this.BeginInvoke(new Action(() => btnSearchStats_Click(null, null)));
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                AppendTmsLog($"❌ 미전송 통계 동기화 중 예외 발생: {ex.Message}");
+            }
             finally
             {
                 lock (_statsFlushLock)

@@ -57,9 +57,9 @@ namespace DualQrScreen.Tests
 		}
 
 		/// <summary>Pushes one of stubs/TmsServer/packets to the connected console.</summary>
-		public static void Push(string packetName)
+		public static void Push(string packetName, string find = "127.0.0.1:5080", string replacement = "127.0.0.1:5080")
 		{
-			string packet = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TmsServer", "packets", packetName + ".json")).Replace("127.0.0.1:5080", "127.0.0.1:" + TmsPort);
+			string packet = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TmsServer", "packets", packetName + ".json")).Replace(find, replacement).Replace("127.0.0.1:5080", "127.0.0.1:" + TmsPort);
 			Http.PostAsync($"http://127.0.0.1:{TmsPort}/push", new StringContent(packet, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
 		}
 

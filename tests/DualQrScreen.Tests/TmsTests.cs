@@ -24,13 +24,15 @@ namespace DualQrScreen.Tests
 			get { return Ui.Field<TextBox>("txtCentralTmsLog").Text; }
 		}
 
-		public static void Connect()
+		/// <summary>Connects to the stand-in; a path on the server URL is the endpoint of the HTTP calls.</summary>
+		public static void Connect(string path = "")
 		{
 			StandIns.StartTms();
-			if (State == TmsConnectionState.Connected && Ui.Field<TextBox>("txtServerUrl").Text == StandIns.TmsUrl) return;
+			if (State == TmsConnectionState.Connected && Ui.Field<TextBox>("txtServerUrl").Text == StandIns.TmsUrl + path) return;
+			Ui.Click("btnDisconnectTms_Click");
 			Ui.Run(() =>
 			{
-				Ui.Field<TextBox>("txtServerUrl").Text = StandIns.TmsUrl;
+				Ui.Field<TextBox>("txtServerUrl").Text = StandIns.TmsUrl + path;
 				Ui.Field<TextBox>("txtMerchantId").Text = "M1001";
 				Ui.Field<TextBox>("txtKey").Text = "K-7F3A9C";
 			});
@@ -63,7 +65,7 @@ namespace DualQrScreen.Tests
 			Ui.Click("btnDisconnectTms_Click");
 			Ui.Run(() =>
 			{
-				Ui.Field<TextBox>("txtServerUrl").Text = StandIns.TmsUrl;
+				Ui.Field<TextBox>("txtServerUrl").Text = StandIns.TmsUrl + "/tms/api";
 				Ui.Field<TextBox>("txtMerchantId").Text = "";
 				Ui.Field<TextBox>("txtKey").Text = "";
 			});
@@ -71,7 +73,7 @@ namespace DualQrScreen.Tests
 			Ui.Click("btnFetchCred_Click");
 			Assert.True(Ui.WaitFor(() => Ui.Field<TextBox>("txtKey").Text == "K-7F3A9C" && State == TmsConnectionState.Connected), Log);
 			Assert.Equal("M1001", DbHelper.GetSetting("Tms_MerchantId", ""));
-			Assert.Equal(StandIns.TmsUrl, DbHelper.GetSetting("Tms_ServerUrl", ""));
+			Assert.Equal(StandIns.TmsUrl + "/tms/api", DbHelper.GetSetting("Tms_ServerUrl", ""));
 
 			Ui.Click("btnConnectTms_Click");
 			Assert.Equal(TmsConnectionState.Disconnected, State);
@@ -109,13 +111,15 @@ namespace DualQrScreen.Tests
 		[Fact]
 		public void UpdatePacketsLandWhereTheirHandlersPutThem()
 		{
-			Connect();
+			Connect("/client/API");
 			StandIns.Push("MediaUpdateContent");
 			Assert.True(Ui.WaitFor(() => File.Exists(Root("VideoContent", "VideoAd.png"))));
 			Assert.True(Ui.WaitFor(() => StandIns.Received("http.jsonl").Contains("\"endpoint\":\"ClientRealtimeUpdateContent\",\"status\":\"0\"")));
 
 			DbHelperTests.Sql("DELETE FROM products");
-			StandIns.Push("ClientRealtimeUpdateCatalog");
+			if (File.Exists(Root("Catalog", "P002_IMG.jpg"))) File.Delete(Root("Catalog", "P002_IMG.jpg"));
+			// A word such as "download" in an image URL does not make it an ad.
+			StandIns.Push("ClientRealtimeUpdateCatalog", "sample2.png", "sample2.png?download=product");
 			Assert.True(Ui.WaitFor(() => Count("SELECT COUNT(*) FROM products WHERE product_code IN ('P001', 'P002')") == 2));
 			Assert.True(Ui.WaitFor(() => File.Exists(Root("Catalog", "P002_IMG.jpg"))));
 
@@ -161,13 +165,19 @@ namespace DualQrScreen.Tests
 		[Fact]
 		public void HealthTickReportsAndPushesUnsentStatistics()
 		{
-			Connect();
+			Connect("/client/API");
 			DbHelper.DeleteStatisticsOlderThanDays(-2);
 			DbHelperTests.AddStatistic(DateTime.Now, 4242, "HealthTick");
 			Ui.Click("timerHealth_Tick");
 			Assert.True(Ui.WaitFor(() => DbHelper.GetUnsentStatistics().Count == 0));
 			Assert.Contains("\"CatalogId\":4242", StandIns.Received("http.jsonl"));
 			Assert.True(Ui.WaitFor(() => StandIns.Received("ws.jsonl").Contains("\"Action\":\"ClientRealtimeUpdate\"") && StandIns.Received("ws.jsonl").Contains("SyncMediaCompleted")));
+
+			// The flush tick sends what is unsent over the socket.
+			DbHelperTests.AddStatistic(DateTime.Now, 4343, "FlushTick");
+			Ui.Call("timerStatsFlush_Tick");
+			Assert.True(Ui.WaitFor(() => DbHelper.GetUnsentStatistics().Count == 0));
+			Assert.Contains("\"Action\":\"ticketFlushed\"", StandIns.Received("ws.jsonl"));
 		}
 	}
 }

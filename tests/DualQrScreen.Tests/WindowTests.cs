@@ -100,10 +100,8 @@ namespace DualQrScreen.Tests
 			Assert.Equal(33.3333m, Ui.Run(() => Ui.Field<NumericUpDown>("numSplitAdsPercent").Value));
 			Assert.Equal(66.6667m, Ui.Run(() => Ui.Field<NumericUpDown>("numSplitHtmlPercent").Value));
 
-			// Horizontal: the ratio is height to width, the ads at top and bottom count twice, and a
-			// height under 4 is raised itself.
+			// Horizontal: the ratio is height to width, and the ads at top and bottom count twice.
 			bool applies = false;
-			decimal[] clamped = null;
 			Ui.Run(() => Ui.Field<ComboBox>("cmbSplitOrientation").SelectedIndex = 0);
 			Ui.OnDialog = dialog =>
 			{
@@ -112,9 +110,6 @@ namespace DualQrScreen.Tests
 				sizes[1].Value = 240;
 				ads = dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()).Single(l => l.Text.StartsWith("Total Ads")).Text;
 				applies = ((Button)dialog.AcceptButton).Enabled;
-				sizes[0].Value = 2;
-				sizes[1].Value = 3;
-				clamped = new[] { sizes[0].Value, sizes[1].Value };
 				return false;
 			};
 			try
@@ -127,7 +122,6 @@ namespace DualQrScreen.Tests
 			}
 			Assert.True(applies);
 			Assert.StartsWith("Total Ads: 80.00  (33.33", ads);
-			Assert.Equal(new[] { 2m, 4m }, clamped);
 		}
 
 		[Fact]

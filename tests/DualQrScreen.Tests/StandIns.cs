@@ -56,10 +56,11 @@ namespace DualQrScreen.Tests
 			throw new TimeoutException("TMS stand-in did not start");
 		}
 
-		/// <summary>Pushes one of stubs/TmsServer/packets to the connected console.</summary>
-		public static void Push(string packetName, string find = "127.0.0.1:5080", string replacement = "127.0.0.1:5080")
+		/// <summary>Pushes one of stubs/TmsServer/packets to the connected console, with one text replaced if given.</summary>
+		public static void Push(string packetName, string find = null, string replacement = null)
 		{
-			string packet = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TmsServer", "packets", packetName + ".json")).Replace(find, replacement).Replace("127.0.0.1:5080", "127.0.0.1:" + TmsPort);
+			string packet = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TmsServer", "packets", packetName + ".json")).Replace("127.0.0.1:5080", "127.0.0.1:" + TmsPort);
+			if (find != null) packet = packet.Replace(find, replacement);
 			Http.PostAsync($"http://127.0.0.1:{TmsPort}/push", new StringContent(packet, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
 		}
 

@@ -74,18 +74,20 @@ namespace DualQrScreen.Tests
 			DbHelper.SaveSetting("ValidateMediaOnPacket", "0");
 		}
 
-		[Fact]
-		public void CustomDimensionsAppliesTheCalculatedPercents()
+		/// <summary>Opens the calculator for an orientation, types the sizes, reads the ads line and closes it with the result.</summary>
+		private static string Calculate(int orientation, decimal width, decimal height, DialogResult result, out bool applies)
 		{
 			string ads = null;
-			Ui.Run(() => Ui.Field<ComboBox>("cmbSplitOrientation").SelectedIndex = 1);
+			bool enabled = false;
+			Ui.Run(() => Ui.Field<ComboBox>("cmbSplitOrientation").SelectedIndex = orientation);
 			Ui.OnDialog = dialog =>
 			{
 				NumericUpDown[] sizes = dialog.Controls.OfType<GroupBox>().Single().Controls.OfType<NumericUpDown>().ToArray();
-				sizes[0].Value = 240;
-				sizes[1].Value = 40;
+				sizes[0].Value = width;
+				sizes[1].Value = height;
 				ads = dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()).Single(l => l.Text.StartsWith("Total Ads")).Text;
-				dialog.DialogResult = DialogResult.OK;
+				enabled = ((Button)dialog.AcceptButton).Enabled;
+				dialog.DialogResult = result;
 				return true;
 			};
 			try
@@ -96,30 +98,20 @@ namespace DualQrScreen.Tests
 			{
 				Ui.OnDialog = null;
 			}
+			applies = enabled;
+			return ads;
+		}
+
+		[Fact]
+		public void CustomDimensionsAppliesTheCalculatedPercents()
+		{
+			string ads = Calculate(1, 240, 40, DialogResult.OK, out _);
 			Assert.Contains("33.33", ads);
 			Assert.Equal(33.3333m, Ui.Run(() => Ui.Field<NumericUpDown>("numSplitAdsPercent").Value));
 			Assert.Equal(66.6667m, Ui.Run(() => Ui.Field<NumericUpDown>("numSplitHtmlPercent").Value));
 
 			// Horizontal: the ratio is height to width, and the ads at top and bottom count twice.
-			bool applies = false;
-			Ui.Run(() => Ui.Field<ComboBox>("cmbSplitOrientation").SelectedIndex = 0);
-			Ui.OnDialog = dialog =>
-			{
-				NumericUpDown[] sizes = dialog.Controls.OfType<GroupBox>().Single().Controls.OfType<NumericUpDown>().ToArray();
-				sizes[0].Value = 40;
-				sizes[1].Value = 240;
-				ads = dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()).Single(l => l.Text.StartsWith("Total Ads")).Text;
-				applies = ((Button)dialog.AcceptButton).Enabled;
-				return false;
-			};
-			try
-			{
-				Ui.Call("UseCurrentConfigScreen");
-			}
-			finally
-			{
-				Ui.OnDialog = null;
-			}
+			ads = Calculate(0, 40, 240, DialogResult.Cancel, out bool applies);
 			Assert.True(applies);
 			Assert.StartsWith("Total Ads: 80.00  (33.33", ads);
 		}

@@ -122,47 +122,47 @@ namespace DualQrScreen
                                     {
                                         continue;
                                     }
-                                    foreach (TmsStructureData structureDatum in item.StructureData)
+                                    foreach (TmsStructureData structure in item.StructureData)
                                     {
-                                        if (structureDatum.ImageData == null)
+                                        if (structure.ImageData == null)
                                         {
                                             continue;
                                         }
-                                        string catalog_id2;
+                                        string catalog_id;
                                         // The catalog id resolves structure first, then the
                                         // enclosing catalog item, then an empty string.
-                                        if (structureDatum.CatalogId > 0)
+                                        if (structure.CatalogId > 0)
                                         {
-                                            catalog_id2 = structureDatum.CatalogId.ToString();
+                                            catalog_id = structure.CatalogId.ToString();
                                         }
                                         else if (item.Id > 0)
                                         {
-                                            catalog_id2 = item.Id.ToString();
+                                            catalog_id = item.Id.ToString();
                                         }
                                         else
                                         {
-                                            catalog_id2 = "";
+                                            catalog_id = "";
                                         }
-                                        string catalog_name2 = (string.IsNullOrEmpty(structureDatum.CatalogName) ? (item.Name ?? "") : structureDatum.CatalogName);
-                                        foreach (TmsImageData imageDatum in structureDatum.ImageData)
+                                        string catalog_name = (string.IsNullOrEmpty(structure.CatalogName) ? (item.Name ?? "") : structure.CatalogName);
+                                        foreach (TmsImageData image in structure.ImageData)
                                         {
-                                            if (!string.IsNullOrWhiteSpace(imageDatum.FilePath))
+                                            if (!string.IsNullOrWhiteSpace(image.FilePath))
                                             {
                                                 candidates.Add(new ScheduleCatalogItemCandidate
                                                 {
                                                     SchedulerId = info_sch_id,
                                                     SchedulerName = info_sch_name,
-                                                    CatalogId = catalog_id2,
-                                                    CatalogName = catalog_name2,
-                                                    StructureId = ((structureDatum.StructureId > 0) ? structureDatum.StructureId.ToString() : ""),
-                                                    CatalogStructureName = (structureDatum.CatalogStructureName ?? ""),
-                                                    StartTime = (structureDatum.StartTime ?? ""),
-                                                    EndTime = (structureDatum.EndTime ?? ""),
-                                                    Position = ((imageDatum.Position > 0) ? imageDatum.Position : structureDatum.Position),
-                                                    ImageId = ((imageDatum.Id > 0) ? imageDatum.Id.ToString() : ""),
-                                                    ImageName = (imageDatum.Name ?? ""),
-                                                    FileName = (imageDatum.FileName ?? ""),
-                                                    FilePath = imageDatum.FilePath
+                                                    CatalogId = catalog_id,
+                                                    CatalogName = catalog_name,
+                                                    StructureId = ((structure.StructureId > 0) ? structure.StructureId.ToString() : ""),
+                                                    CatalogStructureName = (structure.CatalogStructureName ?? ""),
+                                                    StartTime = (structure.StartTime ?? ""),
+                                                    EndTime = (structure.EndTime ?? ""),
+                                                    Position = ((image.Position > 0) ? image.Position : structure.Position),
+                                                    ImageId = ((image.Id > 0) ? image.Id.ToString() : ""),
+                                                    ImageName = (image.Name ?? ""),
+                                                    FileName = (image.FileName ?? ""),
+                                                    FilePath = image.FilePath
                                                 });
                                             }
                                         }
@@ -171,38 +171,38 @@ namespace DualQrScreen
                             }
                             if (tmsScheduleCatalogPacket.ScheduleCatalogInfo?.StructureData != null)
                             {
-                                string info_sch_id2 = (tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerId > 0) ? tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerId.ToString() : sch_id;
-                                string info_sch_name2 = (string.IsNullOrEmpty(tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerName) ? sch_name : tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerName);
-                                foreach (TmsScheduleStructureData structureDatum2 in tmsScheduleCatalogPacket.ScheduleCatalogInfo.StructureData)
+                                string info_sch_id = (tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerId > 0) ? tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerId.ToString() : sch_id;
+                                string info_sch_name = (string.IsNullOrEmpty(tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerName) ? sch_name : tmsScheduleCatalogPacket.ScheduleCatalogInfo.SchedulerName);
+                                foreach (TmsScheduleStructureData structure in tmsScheduleCatalogPacket.ScheduleCatalogInfo.StructureData)
                                 {
-                                    if (structureDatum2.ImageData == null)
+                                    if (structure.ImageData == null)
                                     {
                                         continue;
                                     }
                                     // A structure's own scheduler id and name take precedence over
                                     // the catalog info values, which in turn fall back to the
                                     // packet level.
-                                    string structure_sch_id = (structureDatum2.SchedulerId > 0) ? structureDatum2.SchedulerId.ToString() : info_sch_id2;
-                                    string structure_sch_name = (string.IsNullOrEmpty(structureDatum2.SchedulerName) ? info_sch_name2 : structureDatum2.SchedulerName);
-                                    foreach (TmsImageData imageDatum2 in structureDatum2.ImageData)
+                                    string structure_sch_id = (structure.SchedulerId > 0) ? structure.SchedulerId.ToString() : info_sch_id;
+                                    string structure_sch_name = (string.IsNullOrEmpty(structure.SchedulerName) ? info_sch_name : structure.SchedulerName);
+                                    foreach (TmsImageData image in structure.ImageData)
                                     {
-                                        if (!string.IsNullOrWhiteSpace(imageDatum2.FilePath))
+                                        if (!string.IsNullOrWhiteSpace(image.FilePath))
                                         {
                                             candidates.Add(new ScheduleCatalogItemCandidate
                                             {
                                                 SchedulerId = structure_sch_id,
                                                 SchedulerName = structure_sch_name,
-                                                CatalogId = ((structureDatum2.CatalogId > 0) ? structureDatum2.CatalogId.ToString() : ""),
-                                                CatalogName = (structureDatum2.CatalogName ?? ""),
-                                                StructureId = ((structureDatum2.StructureId > 0) ? structureDatum2.StructureId.ToString() : ""),
-                                                CatalogStructureName = (structureDatum2.CatalogStructureName ?? ""),
-                                                StartTime = (structureDatum2.StartTime ?? ""),
-                                                EndTime = (structureDatum2.EndTime ?? ""),
-                                                Position = ((imageDatum2.Position > 0) ? imageDatum2.Position : structureDatum2.Position),
-                                                ImageId = ((imageDatum2.Id > 0) ? imageDatum2.Id.ToString() : ""),
-                                                ImageName = (imageDatum2.Name ?? ""),
-                                                FileName = (imageDatum2.FileName ?? ""),
-                                                FilePath = imageDatum2.FilePath
+                                                CatalogId = ((structure.CatalogId > 0) ? structure.CatalogId.ToString() : ""),
+                                                CatalogName = (structure.CatalogName ?? ""),
+                                                StructureId = ((structure.StructureId > 0) ? structure.StructureId.ToString() : ""),
+                                                CatalogStructureName = (structure.CatalogStructureName ?? ""),
+                                                StartTime = (structure.StartTime ?? ""),
+                                                EndTime = (structure.EndTime ?? ""),
+                                                Position = ((image.Position > 0) ? image.Position : structure.Position),
+                                                ImageId = ((image.Id > 0) ? image.Id.ToString() : ""),
+                                                ImageName = (image.Name ?? ""),
+                                                FileName = (image.FileName ?? ""),
+                                                FilePath = image.FilePath
                                             });
                                         }
                                     }
@@ -216,44 +216,44 @@ namespace DualQrScreen
                                     string entry_sch_name = (string.IsNullOrEmpty(scheduler.SchedulerName) ? sch_name : scheduler.SchedulerName);
                                     if (scheduler.StructureData != null)
                                     {
-                                        foreach (TmsStructureData structureDatum3 in scheduler.StructureData)
+                                        foreach (TmsStructureData structure in scheduler.StructureData)
                                         {
-                                            if (structureDatum3.ImageData == null)
+                                            if (structure.ImageData == null)
                                             {
                                                 continue;
                                             }
-                                            foreach (TmsImageData imageDatum3 in structureDatum3.ImageData)
+                                            foreach (TmsImageData image in structure.ImageData)
                                             {
-                                                if (!string.IsNullOrWhiteSpace(imageDatum3.FilePath))
+                                                if (!string.IsNullOrWhiteSpace(image.FilePath))
                                                 {
-                                                    string catalog_id3;
-                                                    if (structureDatum3.CatalogId > 0)
+                                                    string catalog_id;
+                                                    if (structure.CatalogId > 0)
                                                     {
-                                                        catalog_id3 = structureDatum3.CatalogId.ToString();
+                                                        catalog_id = structure.CatalogId.ToString();
                                                     }
                                                     else if (scheduler.CatalogId > 0)
                                                     {
-                                                        catalog_id3 = scheduler.CatalogId.ToString();
+                                                        catalog_id = scheduler.CatalogId.ToString();
                                                     }
                                                     else
                                                     {
-                                                        catalog_id3 = "";
+                                                        catalog_id = "";
                                                     }
                                                     candidates.Add(new ScheduleCatalogItemCandidate
                                                     {
                                                         SchedulerId = entry_sch_id,
                                                         SchedulerName = entry_sch_name,
-                                                        CatalogId = catalog_id3,
-                                                        CatalogName = (string.IsNullOrEmpty(structureDatum3.CatalogName) ? (scheduler.CatalogName ?? "") : structureDatum3.CatalogName),
-                                                        StructureId = ((structureDatum3.StructureId > 0) ? structureDatum3.StructureId.ToString() : ""),
-                                                        CatalogStructureName = (structureDatum3.CatalogStructureName ?? ""),
-                                                        StartTime = (string.IsNullOrEmpty(structureDatum3.StartTime) ? (scheduler.StartTime ?? "") : structureDatum3.StartTime),
-                                                        EndTime = (string.IsNullOrEmpty(structureDatum3.EndTime) ? (scheduler.EndTime ?? "") : structureDatum3.EndTime),
-                                                        Position = ((imageDatum3.Position > 0) ? imageDatum3.Position : structureDatum3.Position),
-                                                        ImageId = ((imageDatum3.Id > 0) ? imageDatum3.Id.ToString() : ""),
-                                                        ImageName = (imageDatum3.Name ?? ""),
-                                                        FileName = (imageDatum3.FileName ?? ""),
-                                                        FilePath = imageDatum3.FilePath
+                                                        CatalogId = catalog_id,
+                                                        CatalogName = (string.IsNullOrEmpty(structure.CatalogName) ? (scheduler.CatalogName ?? "") : structure.CatalogName),
+                                                        StructureId = ((structure.StructureId > 0) ? structure.StructureId.ToString() : ""),
+                                                        CatalogStructureName = (structure.CatalogStructureName ?? ""),
+                                                        StartTime = (string.IsNullOrEmpty(structure.StartTime) ? (scheduler.StartTime ?? "") : structure.StartTime),
+                                                        EndTime = (string.IsNullOrEmpty(structure.EndTime) ? (scheduler.EndTime ?? "") : structure.EndTime),
+                                                        Position = ((image.Position > 0) ? image.Position : structure.Position),
+                                                        ImageId = ((image.Id > 0) ? image.Id.ToString() : ""),
+                                                        ImageName = (image.Name ?? ""),
+                                                        FileName = (image.FileName ?? ""),
+                                                        FilePath = image.FilePath
                                                     });
                                                 }
                                             }
@@ -267,9 +267,9 @@ namespace DualQrScreen
                                     {
                                         continue;
                                     }
-                                    foreach (TmsImageData imageDatum4 in scheduler.ImageData)
+                                    foreach (TmsImageData image in scheduler.ImageData)
                                     {
-                                        if (!string.IsNullOrWhiteSpace(imageDatum4.FilePath))
+                                        if (!string.IsNullOrWhiteSpace(image.FilePath))
                                         {
                                             candidates.Add(new ScheduleCatalogItemCandidate
                                             {
@@ -281,11 +281,11 @@ namespace DualQrScreen
                                                 CatalogStructureName = "",
                                                 StartTime = (scheduler.StartTime ?? ""),
                                                 EndTime = (scheduler.EndTime ?? ""),
-                                                Position = ((imageDatum4.Position > 0) ? imageDatum4.Position : 1),
-                                                ImageId = ((imageDatum4.Id > 0) ? imageDatum4.Id.ToString() : ""),
-                                                ImageName = (imageDatum4.Name ?? ""),
-                                                FileName = (imageDatum4.FileName ?? ""),
-                                                FilePath = imageDatum4.FilePath
+                                                Position = ((image.Position > 0) ? image.Position : 1),
+                                                ImageId = ((image.Id > 0) ? image.Id.ToString() : ""),
+                                                ImageName = (image.Name ?? ""),
+                                                FileName = (image.FileName ?? ""),
+                                                FilePath = image.FilePath
                                             });
                                         }
                                     }
@@ -296,44 +296,44 @@ namespace DualQrScreen
                             // top-level catalog info takes its items from the nested form alone.
                             if (tmsScheduleCatalogPacket.CatalogInfo?.StructureData != null && candidates.Count == 0)
                             {
-                                foreach (TmsStructureData structureDatum4 in tmsScheduleCatalogPacket.CatalogInfo.StructureData)
+                                foreach (TmsStructureData structure in tmsScheduleCatalogPacket.CatalogInfo.StructureData)
                                 {
-                                    if (structureDatum4.ImageData == null)
+                                    if (structure.ImageData == null)
                                     {
                                         continue;
                                     }
-                                    foreach (TmsImageData imageDatum5 in structureDatum4.ImageData)
+                                    foreach (TmsImageData image in structure.ImageData)
                                     {
-                                        if (!string.IsNullOrWhiteSpace(imageDatum5.FilePath))
+                                        if (!string.IsNullOrWhiteSpace(image.FilePath))
                                         {
-                                            string catalog_id4;
-                                            if (structureDatum4.CatalogId > 0)
+                                            string catalog_id;
+                                            if (structure.CatalogId > 0)
                                             {
-                                                catalog_id4 = structureDatum4.CatalogId.ToString();
+                                                catalog_id = structure.CatalogId.ToString();
                                             }
                                             else if (tmsScheduleCatalogPacket.Id > 0)
                                             {
-                                                catalog_id4 = tmsScheduleCatalogPacket.Id.ToString();
+                                                catalog_id = tmsScheduleCatalogPacket.Id.ToString();
                                             }
                                             else
                                             {
-                                                catalog_id4 = "";
+                                                catalog_id = "";
                                             }
                                             candidates.Add(new ScheduleCatalogItemCandidate
                                             {
                                                 SchedulerId = sch_id,
                                                 SchedulerName = sch_name,
-                                                CatalogId = catalog_id4,
-                                                CatalogName = (string.IsNullOrEmpty(structureDatum4.CatalogName) ? (tmsScheduleCatalogPacket.Name ?? "") : structureDatum4.CatalogName),
-                                                StructureId = ((structureDatum4.StructureId > 0) ? structureDatum4.StructureId.ToString() : ""),
-                                                CatalogStructureName = (structureDatum4.CatalogStructureName ?? ""),
-                                                StartTime = (structureDatum4.StartTime ?? ""),
-                                                EndTime = (structureDatum4.EndTime ?? ""),
-                                                Position = ((imageDatum5.Position > 0) ? imageDatum5.Position : structureDatum4.Position),
-                                                ImageId = ((imageDatum5.Id > 0) ? imageDatum5.Id.ToString() : ""),
-                                                ImageName = (imageDatum5.Name ?? ""),
-                                                FileName = (imageDatum5.FileName ?? ""),
-                                                FilePath = imageDatum5.FilePath
+                                                CatalogId = catalog_id,
+                                                CatalogName = (string.IsNullOrEmpty(structure.CatalogName) ? (tmsScheduleCatalogPacket.Name ?? "") : structure.CatalogName),
+                                                StructureId = ((structure.StructureId > 0) ? structure.StructureId.ToString() : ""),
+                                                CatalogStructureName = (structure.CatalogStructureName ?? ""),
+                                                StartTime = (structure.StartTime ?? ""),
+                                                EndTime = (structure.EndTime ?? ""),
+                                                Position = ((image.Position > 0) ? image.Position : structure.Position),
+                                                ImageId = ((image.Id > 0) ? image.Id.ToString() : ""),
+                                                ImageName = (image.Name ?? ""),
+                                                FileName = (image.FileName ?? ""),
+                                                FilePath = image.FilePath
                                             });
                                         }
                                     }
@@ -491,7 +491,7 @@ namespace DualQrScreen
                     AppendTmsLog(string.Format(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(121082), savedCount));
                     // BeginInvoke posts the refresh to the UI thread without waiting for it,
                     // because this method may continue on a thread-pool thread after the awaits.
-                    BeginInvoke(new Action(ga));
+                    BeginInvoke(new Action(RefreshScheduleCatalogAfterPacket));
                 }
                 catch (Exception ex)
                 {

@@ -226,7 +226,7 @@ namespace DualQrScreen
 			MessageBox.Show("Schedule created: [" + section + "] " + item.StartTime + " - " + item.EndTime, "Schedule", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 
-		private void ga()
+		private void RefreshScheduleCatalogAfterPacket()
 		{
 			LoadScheduleCatalogData();
 		}

@@ -580,13 +580,13 @@ namespace DualQrScreen
                 // The first present node wins: Body.Catalog, then Body, then Request, then the
                 // whole packet.
                 var token = json["Body"]?["Catalog"] ?? json["Body"] ?? json["Request"] ?? json;
-                var json2 = JsonConvert.SerializeObject(token ?? new JObject(), Newtonsoft.Json.Formatting.Indented);
+                var dumpJson = JsonConvert.SerializeObject(token ?? new JObject(), Newtonsoft.Json.Formatting.Indented);
                 
                 var saveDir = EnsureTmsSaveDirectory();
                 // The dump file name has one-second resolution. Two packets within the same second
                 // overwrite each other.
                 string dumpFileName = Path.Combine(saveDir, $"ClientRealtimeUpdateCatalog_Packet_{DateTime.Now:yyyyMMdd_HHmmss}.json");
-                File.WriteAllText(dumpFileName, json2, Encoding.UTF8);
+                File.WriteAllText(dumpFileName, dumpJson, Encoding.UTF8);
 
                 var candidates = new List<InventoryUpdateCandidate>();
                 ParseDynamicInventoryJson(token, candidates);
@@ -773,11 +773,11 @@ namespace DualQrScreen
             {
                 // The first present node wins: Body.Schedule, then Body, then the whole packet.
                 var token = json["Body"]?["Schedule"] ?? json["Body"] ?? json;
-                var json2 = JsonConvert.SerializeObject(token ?? new JObject(), Newtonsoft.Json.Formatting.Indented);
+                var dumpJson = JsonConvert.SerializeObject(token ?? new JObject(), Newtonsoft.Json.Formatting.Indented);
                 
                 var saveDir = EnsureTmsSaveDirectory();
                 string dumpFileName = Path.Combine(saveDir, $"ClientRealtimeUpdateSchedule_Packet_{DateTime.Now:yyyyMMdd_HHmmss}.json");
-                File.WriteAllText(dumpFileName, json2, Encoding.UTF8);
+                File.WriteAllText(dumpFileName, dumpJson, Encoding.UTF8);
 
                 var candidates = new List<ScheduleCatalogItemCandidate>();
                 ParseDynamicScheduleJson(token, candidates);

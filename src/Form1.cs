@@ -225,22 +225,22 @@ namespace DualQrScreen
 				this.menuPortValue.Text = EncodedStrings.Pool.Get(2790) + httpPort.ToString();
 				// An empty unique number falls back to the hardware serial, so the tray menu
 				// always shows some identifier.
-				string text = this.txtUniqueNumber.Text.Trim();
-				if (string.IsNullOrEmpty(text))
+				string serialNumber = this.txtUniqueNumber.Text.Trim();
+				if (string.IsNullOrEmpty(serialNumber))
 				{
-					text = HardwareInfo.GetDeviceSerialNumber();
+					serialNumber = HardwareInfo.GetDeviceSerialNumber();
 				}
-				this.menuSerialNo.Text = EncodedStrings.Pool.Get(2716) + text;
+				this.menuSerialNo.Text = EncodedStrings.Pool.Get(2716) + serialNumber;
 				// Version is reduced to three parts, for example 1.4.2 instead of 1.4.2.0. A
 				// fallback text is used if the assembly has no version.
-				string text2 = Assembly.GetExecutingAssembly().GetName().Version != null ? Assembly.GetExecutingAssembly().GetName().Version.ToString(3) : EncodedStrings.Pool.Get(2742);
-				this.menuVersion.Text = EncodedStrings.Pool.Get(2756) + text2;
-				bool flag = this.IsClientRunning();
-				this.menuClientStatus.Text = (flag ? EncodedStrings.Pool.Get(4052) : EncodedStrings.Pool.Get(4010));
-				this.menuClientStatus.ForeColor = (flag ? Color.FromArgb(0, 150, 64) : Color.FromArgb(198, 40, 40));
+				string versionText = Assembly.GetExecutingAssembly().GetName().Version != null ? Assembly.GetExecutingAssembly().GetName().Version.ToString(3) : EncodedStrings.Pool.Get(2742);
+				this.menuVersion.Text = EncodedStrings.Pool.Get(2756) + versionText;
+				bool isClientRunning = this.IsClientRunning();
+				this.menuClientStatus.Text = (isClientRunning ? EncodedStrings.Pool.Get(4052) : EncodedStrings.Pool.Get(4010));
+				this.menuClientStatus.ForeColor = (isClientRunning ? Color.FromArgb(0, 150, 64) : Color.FromArgb(198, 40, 40));
 				// Restart is offered only while the client runs.
-				this.menuClientRestart.Enabled = flag;
-				if (flag)
+				this.menuClientRestart.Enabled = isClientRunning;
+				if (isClientRunning)
 				{
 					this.menuClientToggle.Text = EncodedStrings.Pool.Get(4104);
 					this.menuClientToggle.ForeColor = Color.FromArgb(198, 40, 40);
@@ -263,8 +263,8 @@ namespace DualQrScreen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void timerStatusUpdate_Tick(object sender, EventArgs e)
 		{
-			bool flag = this.IsClientRunning();
-			if (flag && !this._wasClientRunningLastCheck)
+			bool isClientRunning = this.IsClientRunning();
+			if (isClientRunning && !this._wasClientRunningLastCheck)
 			{
 				// A fresh client start resets the activity cursor and clears both the log list and
 				// the textbox, so the log is read again from the first entry. This happens only on
@@ -273,7 +273,7 @@ namespace DualQrScreen
 				this._clientActivityLogs.Clear();
 				this.txtClientActivityLog.Clear();
 			}
-			this._wasClientRunningLastCheck = flag;
+			this._wasClientRunningLastCheck = isClientRunning;
 			this.UpdateClientRunningStatus();
 			this.PollTmsStatusAsync();
 			this.PollClientActivity();
@@ -362,19 +362,19 @@ namespace DualQrScreen
 					}
 					return false;
 				}
-				string text = this.FindClientExecutable();
+				string executablePath = this.FindClientExecutable();
 				// The path is checked again before Process.Start so that a missing executable
 				// shows a clear message instead of an exception text.
-				if (string.IsNullOrEmpty(text) || !File.Exists(text))
+				if (string.IsNullOrEmpty(executablePath) || !File.Exists(executablePath))
 				{
 					System.Windows.Forms.MessageBox.Show(EncodedStrings.Pool.Get(4952), EncodedStrings.Pool.Get(5138), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return false;
 				}
 				ProcessStartInfo processStartInfo = new ProcessStartInfo
 				{
-					FileName = text,
+					FileName = executablePath,
 					Arguments = EncodedStrings.Pool.Get(5182) + System.Windows.Forms.Application.StartupPath + EncodedStrings.Pool.Get(5202),
-					WorkingDirectory = Path.GetDirectoryName(text),
+					WorkingDirectory = Path.GetDirectoryName(executablePath),
 					UseShellExecute = true
 				};
 				Process.Start(processStartInfo);
@@ -409,10 +409,10 @@ namespace DualQrScreen
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string FindClientExecutable()
 		{
-			string text = Path.Combine(System.Windows.Forms.Application.StartupPath, EncodedStrings.Pool.Get(5420));
-			if (File.Exists(text))
+			string executablePath = Path.Combine(System.Windows.Forms.Application.StartupPath, EncodedStrings.Pool.Get(5420));
+			if (File.Exists(executablePath))
 			{
-				return text;
+				return executablePath;
 			}
 			return null;
 		}
@@ -579,10 +579,10 @@ namespace DualQrScreen
 				}
 				// Unbound cells do not survive rebinding, so every row is reset to unchecked and
 				// the first combo choice.
-				foreach (DataGridViewRow dataGridViewRow2 in this.dgvCatalog.Rows)
+				foreach (DataGridViewRow row in this.dgvCatalog.Rows)
 				{
-					dataGridViewRow2.Cells[EncodedStrings.Pool.Get(2806)].Value = false;
-					dataGridViewRow2.Cells[EncodedStrings.Pool.Get(5468)].Value = EncodedStrings.Pool.Get(5490);
+					row.Cells[EncodedStrings.Pool.Get(2806)].Value = false;
+					row.Cells[EncodedStrings.Pool.Get(5468)].Value = EncodedStrings.Pool.Get(5490);
 				}
 				this.dgvCatalog.ClearSelection();
 				this.dgvCatalog.CurrentCell = null;

@@ -120,12 +120,10 @@ public static class ScheduledTaskHelper
                 TaskDefinition taskDefinition = taskService.NewTask();
                 taskDefinition.RegistrationInfo.Description = "Tarefa para iniciar o programa automaticamente no logon e em qualquer sessão - MÁXIMO PRIVILÉGIO";
                 taskDefinition.Principal.RunLevel = TaskRunLevel.Highest;
-                LogonTrigger item = new LogonTrigger();
-                taskDefinition.Triggers.Add(item);
-                string text = (File.Exists(executablePath) ? executablePath : Application.ExecutablePath);
-                string workingDirectory = Path.GetDirectoryName(text);
-                ExecAction item2 = new ExecAction(text, null, workingDirectory);
-                taskDefinition.Actions.Add(item2);
+                taskDefinition.Triggers.Add(new LogonTrigger());
+                string programPath = (File.Exists(executablePath) ? executablePath : Application.ExecutablePath);
+                string workingDirectory = Path.GetDirectoryName(programPath);
+                taskDefinition.Actions.Add(new ExecAction(programPath, null, workingDirectory));
                 taskDefinition.Settings.StartWhenAvailable = true;
                 taskDefinition.Settings.AllowDemandStart = true;
                 taskDefinition.Settings.StopIfGoingOnBatteries = false;
@@ -170,12 +168,10 @@ public static class ScheduledTaskHelper
                 TaskDefinition taskDefinition = taskService.NewTask();
                 taskDefinition.RegistrationInfo.Description = "Tarefa para iniciar o programa automaticamente no logon e em qualquer sessão - MÁXIMO PRIVILÉGIO";
                 taskDefinition.Principal.RunLevel = TaskRunLevel.Highest;
-                LogonTrigger item = new LogonTrigger();
-                taskDefinition.Triggers.Add(item);
-                string text = (File.Exists(executablePath) ? executablePath : Application.ExecutablePath);
-                string workingDirectory = Path.GetDirectoryName(text);
-                ExecAction item2 = new ExecAction(text, null, workingDirectory);
-                taskDefinition.Actions.Add(item2);
+                taskDefinition.Triggers.Add(new LogonTrigger());
+                string programPath = (File.Exists(executablePath) ? executablePath : Application.ExecutablePath);
+                string workingDirectory = Path.GetDirectoryName(programPath);
+                taskDefinition.Actions.Add(new ExecAction(programPath, null, workingDirectory));
                 taskDefinition.Settings.StartWhenAvailable = true;
                 taskDefinition.Settings.AllowDemandStart = true;
                 taskDefinition.Settings.StopIfGoingOnBatteries = false;
@@ -209,9 +205,9 @@ public static class ScheduledTaskHelper
         try
         {
             string processName = Process.GetCurrentProcess().ProcessName;
-            string[] array = processName.Split('.');
-            int num = Process.GetCurrentProcess().Id;
-            if (array[0] == "DualQrScreenNetCoreWindows")
+            string[] nameParts = processName.Split('.');
+            int currentProcessId = Process.GetCurrentProcess().Id;
+            if (nameParts[0] == "DualQrScreenNetCoreWindows")
             {
                 if (Process.GetProcessesByName(processName).Length <= 1)
                 {
@@ -220,7 +216,7 @@ public static class ScheduledTaskHelper
                 Process[] processesByName = Process.GetProcessesByName(processName);
                 foreach (Process process in processesByName)
                 {
-                    if (process.Id == num)
+                    if (process.Id == currentProcessId)
                     {
                       // Não mate a própria janela principal!
                       continue;
@@ -241,16 +237,16 @@ public static class ScheduledTaskHelper
                     return;
                 }
                 Process[] processesByName = Process.GetProcessesByName(processName);
-                foreach (Process process2 in processesByName)
+                foreach (Process process in processesByName)
                 {
-                    if (process2.Id == num)
+                    if (process.Id == currentProcessId)
                     {
                       // Não mate a própria janela principal!
                       continue;
                     }
                     try
                     {
-                        process2.Kill();
+                        process.Kill();
                     }
                     catch
                     {

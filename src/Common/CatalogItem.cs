@@ -281,21 +281,21 @@ namespace DualQrScreen.Common
 				// A non-null but empty StoreFileName is picked here and then rejected by the
 				// whitespace check, so the item counts as neither video nor image even if
 				// OriginalFileName has a valid extension.
-				string text = StoreFileName ?? OriginalFileName;
-				if (string.IsNullOrWhiteSpace(text))
+				string fileName = StoreFileName ?? OriginalFileName;
+				if (string.IsNullOrWhiteSpace(fileName))
 				{
 					return false;
 				}
 				// The extension comes back with its leading dot and is lowered with the invariant
 				// culture, so "Clip.MP4" and "clip.mp4" both match ".mp4". A name with no
 				// extension gives an empty string and matches nothing.
-				string text2 = System.IO.Path.GetExtension(text).ToLowerInvariant();
+				string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
 				// Only the last extension counts: "movie.mp4.tmp" is not a video. Adding a format
 				// here means adding it to the matching check in ScheduleCatalogItem too, since
 				// both lists are kept by hand.
-				if (!(".mp4" == text2) && !(".avi" == text2) && !(".mkv" == text2) && !(".mov" == text2) && !(".wmv" == text2))
+				if (!(".mp4" == extension) && !(".avi" == extension) && !(".mkv" == extension) && !(".mov" == extension) && !(".wmv" == extension))
 				{
-					return ".flv" == text2;
+					return ".flv" == extension;
 				}
 				return true;
 			}
@@ -306,20 +306,20 @@ namespace DualQrScreen.Common
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				string text = StoreFileName ?? OriginalFileName;
-				if (string.IsNullOrWhiteSpace(text))
+				string fileName = StoreFileName ?? OriginalFileName;
+				if (string.IsNullOrWhiteSpace(fileName))
 				{
 					return false;
 				}
 				// Same resolution as IsVideo. The video and image lists share no extension, so at
 				// most one of IsVideo and IsImage is true; a file of any other type, or with no
 				// name, is neither.
-				string text2 = System.IO.Path.GetExtension(text).ToLowerInvariant();
+				string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
 				// Extensions not listed here, such as ".tif", are not treated as images. Keep this
 				// list in step with the one in ScheduleCatalogItem.
-				if (!(".jpg" == text2) && !(".jpeg" == text2) && !(".png" == text2) && !(".gif" == text2) && !(".bmp" == text2))
+				if (!(".jpg" == extension) && !(".jpeg" == extension) && !(".png" == extension) && !(".gif" == extension) && !(".bmp" == extension))
 				{
-					return ".webp" == text2;
+					return ".webp" == extension;
 				}
 				return true;
 			}
@@ -633,17 +633,17 @@ namespace DualQrScreen.Common
 			{
 				// Empty StoreFileName wins over OriginalFileName here too, giving false for both
 				// kinds.
-				string text = StoreFileName ?? OriginalFileName;
-				if (string.IsNullOrWhiteSpace(text))
+				string fileName = StoreFileName ?? OriginalFileName;
+				if (string.IsNullOrWhiteSpace(fileName))
 				{
 					return false;
 				}
-				string text2 = System.IO.Path.GetExtension(text).ToLowerInvariant();
+				string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
 				// Must match the video list in CatalogItem so that an item is classed the same way
 				// in either catalog.
-				if (!(".mp4" == text2) && !(".avi" == text2) && !(".mkv" == text2) && !(".mov" == text2) && !(".wmv" == text2))
+				if (!(".mp4" == extension) && !(".avi" == extension) && !(".mkv" == extension) && !(".mov" == extension) && !(".wmv" == extension))
 				{
-					return ".flv" == text2;
+					return ".flv" == extension;
 				}
 				return true;
 			}
@@ -654,16 +654,16 @@ namespace DualQrScreen.Common
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				string text = StoreFileName ?? OriginalFileName;
-				if (string.IsNullOrWhiteSpace(text))
+				string fileName = StoreFileName ?? OriginalFileName;
+				if (string.IsNullOrWhiteSpace(fileName))
 				{
 					return false;
 				}
-				string text2 = System.IO.Path.GetExtension(text).ToLowerInvariant();
+				string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
 				// Must match the image list in CatalogItem.
-				if (!(".jpg" == text2) && !(".jpeg" == text2) && !(".png" == text2) && !(".gif" == text2) && !(".bmp" == text2))
+				if (!(".jpg" == extension) && !(".jpeg" == extension) && !(".png" == extension) && !(".gif" == extension) && !(".bmp" == extension))
 				{
-					return ".webp" == text2;
+					return ".webp" == extension;
 				}
 				return true;
 			}

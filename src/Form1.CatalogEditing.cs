@@ -21,7 +21,6 @@ namespace DualQrScreen
         /// An empty or whitespace query matches every item, and a null item never matches. Fields
         /// are checked one by one with a case-insensitive substring test, and the first hit wins.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static bool ScheduleCatalogItemMatchesSearch(ScheduleCatalogItem item, string query)
         {
             if (string.IsNullOrWhiteSpace(query)) return true;
@@ -56,7 +55,6 @@ namespace DualQrScreen
         /// order, so a row index equals its position minus one. Every move path calls this before
         /// touching the list.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool EnsureCatalogSortedByPosition()
         {
             // While a search filter is active, the grid holds only the matching rows. Renumbering
@@ -99,7 +97,6 @@ namespace DualQrScreen
             return false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnMoveUpCatalog_Click(object sender, EventArgs e)
         {
             if (!EnsureCatalogSortedByPosition()) return;
@@ -139,7 +136,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnMoveDownCatalog_Click(object sender, EventArgs e)
         {
             if (!EnsureCatalogSortedByPosition()) return;
@@ -172,7 +168,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_MouseDown(object sender, MouseEventArgs e)
         {
             // Drag state is reset on every press, so a stale index from an earlier click never
@@ -203,7 +198,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_MouseMove(object sender, MouseEventArgs e)
         {
             if ((e.Button & MouseButtons.Left) == MouseButtons.Left)
@@ -237,7 +231,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_DragOver(object sender, DragEventArgs e)
         {
             // Only a dragged grid row is accepted; files or text dropped from outside show
@@ -252,7 +245,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_DragDrop(object sender, DragEventArgs e)
         {
             Point clientPoint = dgvCatalog.PointToClient(new Point(e.X, e.Y));
@@ -300,7 +292,6 @@ namespace DualQrScreen
             _dragDropFromIndex = -1;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnAddMedia_Click(object sender, EventArgs e)
         {
             using (Form dialog = new Form())
@@ -420,7 +411,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnAddMultipleMedia_Click(object sender, EventArgs e)
         {
             using (OpenFileDialog ofd = new OpenFileDialog())
@@ -509,7 +499,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnDeleteCatalog_Click(object sender, EventArgs e)
         {
             // This commits any pending cell edit, so a checkbox ticked just before the click is

@@ -20,7 +20,6 @@ namespace DualQrScreen
         /// columns and lets the user edit only those two columns. Every other column is sorted only
         /// in code, through the header click handler.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ApplyCatalogColumnSettings()
         {
             if (dgvCatalog.Columns["IsSelected"] != null)
@@ -60,7 +59,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.ColumnIndex < 0 || e.ColumnIndex >= dgvCatalog.Columns.Count) return;
@@ -85,7 +83,6 @@ namespace DualQrScreen
             SortCatalogGrid(prop, sortOrder);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SortCatalogGrid(string propName, SortOrder sortOrder)
         {
             // Anything that fails while sorting is swallowed here, so a failed sort leaves the
@@ -202,7 +199,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             // The grid reuses the same editing ComboBox across cells. Each handler is removed
@@ -226,7 +222,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_ActionPreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             // Arrow and page keys commit a selection change with every step. The flag lets the
@@ -244,7 +239,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_ActionKeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
@@ -259,7 +253,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_ActionDropDownClosed(object sender, EventArgs e)
         {
             // A pick made while browsing was ignored by the commit handler, so it runs here.
@@ -267,7 +260,6 @@ namespace DualQrScreen
             _catalogActionIsKeyboardBrowsing = false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_ActionSelectionChangeCommitted(object sender, EventArgs e)
         {
             // Mouse picks run the action at once. Keyboard browsing waits for Return or for the
@@ -280,7 +272,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExecuteSelectedCatalogAction(ComboBox cb)
         {
             if (cb == null || dgvCatalog.CurrentRow == null) return;
@@ -299,7 +290,6 @@ namespace DualQrScreen
             }));
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExecuteCatalogAction(string action, CatalogItem item)
         {
             // These strings must match the combo's item texts exactly. Any other text does
@@ -325,7 +315,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ValidateAndReportCatalogItem(CatalogItem item)
         {
             string targetPath = item.FullPath;
@@ -359,7 +348,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvCatalog_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             try
@@ -401,7 +389,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowEditCatalogPositionDialog(CatalogItem item)
         {
             using (Form dialog = new Form())
@@ -436,7 +423,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenCatalogFile(CatalogItem item)
         {
             // The stored file name is preferred, and the original name is used only when the
@@ -452,7 +438,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OpenCatalogFileLocation(CatalogItem item)
         {
             string path = DbHelper.ResolveCatalogFilePath(item.StoreFileName ?? item.OriginalFileName);
@@ -478,20 +463,17 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnRefreshCatalog_Click(object sender, EventArgs e)
         {
             LoadCatalogData();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void txtSearchCatalog_TextChanged(object sender, EventArgs e)
         {
             // Each keystroke reloads the catalogue.
             LoadCatalogData();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnClearSearchCatalog_Click(object sender, EventArgs e)
         {
             txtSearchCatalog.Text = "";

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Media;
 using System.Net.Http;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Newtonsoft.Json;
@@ -14,7 +13,6 @@ namespace DualQrScreen
 {
     public partial class Form1
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowCustomDimensionsDialog()
         {
             using (Form dlg = new Form())
@@ -294,7 +292,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyLogColors()
         {
             _logBackColor         = DbHelper.GetLogBackColor();
@@ -308,7 +305,6 @@ namespace DualQrScreen
             UpdateClientActivityLogDisplay();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateColorSettingsPreview()
         {
             if (pnlLogBackColorPreview == null || pnlLogNormalForeColorPreview == null || pnlLogSearchForeColorPreview == null)
@@ -323,19 +319,16 @@ namespace DualQrScreen
             if (lblPreviewSearch != null) lblPreviewSearch.ForeColor = _tempLogSearchForeColor;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnPickLogBackColor_Click(object sender, EventArgs e)
         {
             PickLogBackColor();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void pnlLogBackColorPreview_Click(object sender, EventArgs e)
         {
             PickLogBackColor();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PickLogBackColor()
         {
             using (ColorDialog colorDialog = new ColorDialog())
@@ -352,19 +345,16 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnPickLogNormalForeColor_Click(object sender, EventArgs e)
         {
             PickLogNormalForeColor();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void pnlLogNormalForeColorPreview_Click(object sender, EventArgs e)
         {
             PickLogNormalForeColor();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PickLogNormalForeColor()
         {
             using (ColorDialog colorDialog = new ColorDialog())
@@ -381,19 +371,16 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnPickLogSearchForeColor_Click(object sender, EventArgs e)
         {
             PickLogSearchForeColor();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void pnlLogSearchForeColorPreview_Click(object sender, EventArgs e)
         {
             PickLogSearchForeColor();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PickLogSearchForeColor()
         {
             using (ColorDialog colorDialog = new ColorDialog())
@@ -410,7 +397,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnResetLogColors_Click(object sender, EventArgs e)
         {
             _tempLogBackColor       = Color.Black;
@@ -419,7 +405,6 @@ namespace DualQrScreen
             UpdateColorSettingsPreview();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeApiTester()
         {
             _apiPresets.Clear();
@@ -446,7 +431,6 @@ namespace DualQrScreen
             UpdateApiEndpointDisplay();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateApiEndpointDisplay()
         {
             try
@@ -457,7 +441,6 @@ namespace DualQrScreen
             catch { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void lstApiPresets_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (lstApiPresets.SelectedItem is ApiPresetItem item)
@@ -466,7 +449,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnFormatJson_Click(object sender, EventArgs e)
         {
             string json = txtApiJsonRequest.Text.Trim();
@@ -482,7 +464,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnResetPreset_Click(object sender, EventArgs e)
         {
             if (lstApiPresets.SelectedItem is ApiPresetItem item)
@@ -491,7 +472,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnClearResponse_Click(object sender, EventArgs e)
         {
             txtApiResponse.Clear();
@@ -499,7 +479,6 @@ namespace DualQrScreen
             lblApiResponseStatus.ForeColor = Color.FromArgb(60, 60, 60);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private async void btnSendApiRequest_Click(object sender, EventArgs e)
         {
             string json = txtApiJsonRequest.Text.Trim();

@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using System.Net.Http;
 using DualQrScreen.Common;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using ZLinq;
 
 namespace DualQrScreen
@@ -19,7 +18,6 @@ namespace DualQrScreen
         /// the query is matched as a case-insensitive substring of any listed field. Id and
         /// IsManual are matched by their text, so "1" matches every IsManual = 1 row.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool HtmlZipItemMatchesSearch(HtmlZipItem item, string query)
         {
             if (string.IsNullOrWhiteSpace(query)) return true;
@@ -34,7 +32,6 @@ namespace DualQrScreen
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadHtmlZipData()
         {
             try
@@ -155,7 +152,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshTimedScreensCheckList()
         {
             // May be called from another thread. The call is marshalled onto the UI thread before
@@ -223,7 +219,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyHtmlZipColumnSettings()
         {
             // 确保选择和状态列在最前面且禁止排序
@@ -254,7 +249,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void dgvHtmlZip_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.ColumnIndex < 0 || e.ColumnIndex >= dgvHtmlZip.Columns.Count)

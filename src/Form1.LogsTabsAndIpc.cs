@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 
-using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
 using System.Text;
 using System.Threading.Tasks;
@@ -38,7 +37,6 @@ namespace DualQrScreen
         private System.Drawing.Color _logSearchForeColor = System.Drawing.Color.Crimson;
         private System.Threading.CancellationTokenSource _ipcCancelSource;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AppendTmsLog(string message)
         {
             // Re-posts itself to the UI thread when called from another thread, because the buffer
@@ -71,32 +69,27 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void txtSearchTmsLog_TextChanged(object sender, EventArgs e)
         {
             UpdateTmsLogDisplay();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnClearSearchTmsLog_Click(object sender, EventArgs e)
         {
             txtSearchTmsLog.Text = @"";
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkPauseTmsRefresh_CheckedChanged(object sender, EventArgs e)
         {
             if (!chkPauseTmsRefresh.Checked) UpdateTmsLogDisplay();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnClearTmsLog_Click(object sender, EventArgs e)
         {
             _tmsLogs.Clear();
             txtCentralTmsLog.Clear();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateClientActivityLogDisplay()
         {
             if (txtClientActivityLog.InvokeRequired) { txtClientActivityLog.BeginInvoke(new Action(UpdateClientActivityLogDisplay)); return; }
@@ -116,7 +109,6 @@ namespace DualQrScreen
             txtClientActivityLog.ScrollToCaret();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private async void PollClientActivity()
         {
             try
@@ -169,25 +161,21 @@ namespace DualQrScreen
             catch (Exception) { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void txtSearchClientActivity_TextChanged(object sender, EventArgs e)
         {
             UpdateClientActivityLogDisplay();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnClearSearchClientActivity_Click(object sender, EventArgs e)
         {
             txtSearchClientActivity.Text = @"";
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkPauseClientRefresh_CheckedChanged(object sender, EventArgs e)
         {
             if (!chkPauseClientRefresh.Checked) UpdateClientActivityLogDisplay();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private async void btnClearActivityLog_Click(object sender, EventArgs e)
         {
             try {
@@ -203,7 +191,6 @@ namespace DualQrScreen
             } catch(Exception) {}
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnRefreshActivity_Click(object sender, EventArgs e)
         {
             // Clears before polling so the reload does not add duplicate lines to what is already
@@ -214,7 +201,6 @@ namespace DualQrScreen
             PollClientActivity();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void tabControlMain_MouseDown(object sender, MouseEventArgs e)
         {
             // Start dragging if clicked on a tab
@@ -233,7 +219,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void tabControlMain_DragOver(object sender, DragEventArgs e)
         {
             // Rejects drags whose data holds no TabPage, such as files or text from outside the
@@ -258,7 +243,6 @@ namespace DualQrScreen
             e.Effect = DragDropEffects.None;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void tabControlMain_DragDrop(object sender, DragEventArgs e)
         {
             TabPage draggedTab = (TabPage)e.Data.GetData(typeof(TabPage));
@@ -287,7 +271,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SaveTabOrder()
         {
             try
@@ -304,7 +287,6 @@ namespace DualQrScreen
             catch (Exception) { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RestoreTabOrder()
         {
             try
@@ -345,7 +327,6 @@ namespace DualQrScreen
             catch (Exception) { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // 1~8번 탭 단축키 (Ctrl + 숫자, Ctrl + NumPad 숫자)
@@ -395,7 +376,6 @@ namespace DualQrScreen
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SwitchToTabIndex(int index)
         {
             // Out-of-range indexes are ignored, e.g. Ctrl+8 while fewer than eight tabs exist.
@@ -403,7 +383,6 @@ namespace DualQrScreen
                 tabControlMain.SelectedIndex = index;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshActiveTab()
         {
             if (tabControlMain.SelectedTab == tabCatalog) LoadCatalogData();
@@ -416,7 +395,6 @@ namespace DualQrScreen
         }
 
         #region DataGridView Header Overlay CheckBox
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitHeaderCheckBox(System.Windows.Forms.DataGridView dgv, System.Windows.Forms.CheckBox chk, string checkColName)
         {
             chk.Size = new Size(15, 15);
@@ -429,7 +407,6 @@ namespace DualQrScreen
             dgv.Controls.Add(chk);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateHeaderCheckBoxState(System.Windows.Forms.DataGridView dgv, System.Windows.Forms.CheckBox chk, string checkColName)
         {
             // The flag stops re-entry when setting Checked raises events that call back here; an
@@ -457,7 +434,6 @@ namespace DualQrScreen
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PositionHeaderCheckBox(System.Windows.Forms.DataGridView dgv, System.Windows.Forms.CheckBox chk, string checkColName)
         {
             try
@@ -490,7 +466,6 @@ namespace DualQrScreen
 
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateTabShortcutTitles()
         {
             try
@@ -507,7 +482,6 @@ namespace DualQrScreen
             catch (Exception) { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetBaseTabTitle(TabPage tab)
         {
             if (tab == tabCentralTMS) return @"Backup";
@@ -526,7 +500,6 @@ namespace DualQrScreen
             return tab.Text;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void StartAdminIpcListener()
         {
             try
@@ -571,7 +544,6 @@ namespace DualQrScreen
             catch (Exception) { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProcessAdminIpcMessage(string json)
         {
             try
@@ -600,7 +572,6 @@ namespace DualQrScreen
             catch (Exception) { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public async Task FlushUnsentStatisticsToTmsAsync()
         {
             try

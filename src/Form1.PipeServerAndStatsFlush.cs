@@ -15,7 +15,6 @@ namespace DualQrScreen
 {
     public partial class Form1 : Form
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private async Task StartAdminIpcPipeServerAsync(System.Threading.CancellationToken token)
         {
             while (!token.IsCancellationRequested)

@@ -4,7 +4,6 @@ namespace DualQrScreen
 {
     public partial class Form1
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LoadScheduleCatalogData()
         {
             try
@@ -132,7 +131,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ApplyScheduleCatalogColumnSettings()
         {
             if (dgvScheduleCatalog.Columns[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(2858)] != null)
@@ -183,7 +181,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvScheduleCatalog_ColumnHeaderMouseClick(object sender, System.Windows.Forms.DataGridViewCellMouseEventArgs e)
         {
             if (e.ColumnIndex < 0 || e.ColumnIndex >= dgvScheduleCatalog.Columns.Count) return;
@@ -210,7 +207,6 @@ namespace DualQrScreen
             SortScheduleCatalogGrid(propName, currentOrder);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SortScheduleCatalogGrid(string propName, System.Windows.Forms.SortOrder sortOrder)
         {
             try
@@ -306,7 +302,6 @@ namespace DualQrScreen
             catch (System.Exception) { }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvScheduleCatalog_EditingControlShowing(object sender, System.Windows.Forms.DataGridViewEditingControlShowingEventArgs e)
         {
             if (e.Control is System.Windows.Forms.ComboBox cb)
@@ -329,7 +324,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvScheduleCatalog_ActionPreviewKeyDown(object sender, System.Windows.Forms.PreviewKeyDownEventArgs e)
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Up || e.KeyCode == System.Windows.Forms.Keys.Down || e.KeyCode == System.Windows.Forms.Keys.PageUp || e.KeyCode == System.Windows.Forms.Keys.PageDown)
@@ -344,7 +338,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvScheduleCatalog_ActionKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Enter)
@@ -359,7 +352,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvScheduleCatalog_ActionDropDownClosed(object sender, System.EventArgs e)
         {
             // A pick made while browsing was ignored by the commit handler, so it runs here.
@@ -367,7 +359,6 @@ namespace DualQrScreen
             _scheduleActionIsKeyboardBrowsing = false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void dgvScheduleCatalog_ActionSelectionChangeCommitted(object sender, System.EventArgs e)
         {
             // Arrow and page keys commit a selection on every step while the list is browsed, so
@@ -380,7 +371,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExecuteSelectedScheduleCatalogAction(System.Windows.Forms.ComboBox cb)
         {
             if (cb != null && dgvScheduleCatalog.CurrentRow != null)

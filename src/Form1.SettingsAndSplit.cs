@@ -6,7 +6,6 @@ namespace DualQrScreen
 {
     public partial class Form1 : Form
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnSaveSettings_Click(object? sender, EventArgs e)
         {
             try
@@ -132,7 +131,6 @@ namespace DualQrScreen
 
         #region Split Display Handlers
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void chkSplitClientDisplay_CheckedChanged(object? sender, EventArgs e)
         {
             // The split options are shown only while split display is ticked. They are saved
@@ -140,14 +138,12 @@ namespace DualQrScreen
             pnlSplitSettings.Visible = chkSplitClientDisplay.Checked;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void cmbSplitOrientation_SelectedIndexChanged(object? sender, EventArgs e)
         {
             UpdateSplitPositionOptions();
             UpdateSplitPositionLayout();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateSplitPositionOptions()
         {
             // The position index is kept across the item rebuild, so a Left choice becomes Top
@@ -168,13 +164,11 @@ namespace DualQrScreen
             cmbSplitPosition.SelectedIndex = Math.Min(oldIndex, cmbSplitPosition.Items.Count - 1);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void cmbSplitPosition_SelectedIndexChanged(object? sender, EventArgs e)
         {
             UpdateSplitPositionLayout();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateSplitPositionLayout()
         {
             // Index 1 in each combo means vertical and Left/Top, the same mapping used when
@@ -203,7 +197,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void numSplitAdsPercent_ValueChanged(object? sender, EventArgs e)
         {
             // Setting the other control's Value raises its ValueChanged. This guard stops the two
@@ -226,7 +219,6 @@ namespace DualQrScreen
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void numSplitHtmlPercent_ValueChanged(object? sender, EventArgs e)
         {
             if (_isUpdatingSplitPercent) return;
@@ -246,7 +238,6 @@ namespace DualQrScreen
         }
 
         // Helper to apply calculated percentages and display formula breakdown
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ApplyCalculatedPercentages(decimal adsPct, decimal htmlPct, string sourceDesc)
         {
             // Ads is clamped first, and html is derived from the clamped ads. This keeps the pair
@@ -296,7 +287,6 @@ namespace DualQrScreen
                 MessageBoxIcon.Information);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnCalculateSquareAds_Click(object? sender, EventArgs e)
         {
             try

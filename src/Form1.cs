@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using DualQrScreen.Common;
@@ -15,7 +14,6 @@ namespace DualQrScreen
 {
 	public partial class Form1 : System.Windows.Forms.Form
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CloseClientScreen()
 		{
 			try
@@ -50,13 +48,11 @@ namespace DualQrScreen
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void notifyIconAdmin_BalloonTipClicked(object sender, EventArgs e)
 		{
 			this.RestoreAdminWindow();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void notifyIconAdmin_MouseClick(object sender, MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
@@ -65,19 +61,16 @@ namespace DualQrScreen
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void notifyIconAdmin_DoubleClick(object sender, EventArgs e)
 		{
 			this.RestoreAdminWindow();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuOpenAdmin_Click(object sender, EventArgs e)
 		{
 			this.RestoreAdminWindow();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RestoreAdminWindow()
 		{
 			base.Show();
@@ -94,7 +87,6 @@ namespace DualQrScreen
 			this.TopMost = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OpenAdminWithTab(TabPage targetTab, Control focusControl = null)
 		{
 			this.RestoreAdminWindow();
@@ -123,7 +115,6 @@ namespace DualQrScreen
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuTmsStart_Click(object sender, EventArgs e)
 		{
 			// Settings are saved before connecting so the connection uses what is currently typed
@@ -132,31 +123,26 @@ namespace DualQrScreen
 			this.StartWebSocketConnection();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuTmsStop_Click(object sender, EventArgs e)
 		{
 			this.StopWebSocketConnection();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuTmsSetting_Click(object sender, EventArgs e)
 		{
 			this.OpenAdminWithTab(this.tabCentralTMS, null);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuPortSetting_Click(object sender, EventArgs e)
 		{
 			this.OpenAdminWithTab(this.tabSettings, this.numPort);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuClientRestart_Click(object sender, EventArgs e)
 		{
 			this.RestartClientScreen();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuTrayToggleClient_Click(object sender, EventArgs e)
 		{
 			try
@@ -179,19 +165,16 @@ namespace DualQrScreen
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuTrayFullExit_Click(object sender, EventArgs e)
 		{
 			this.PerformFullCleanExit();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void contextMenuTray_Opening(object sender, CancelEventArgs e)
 		{
 			this.UpdateTrayMenuItems();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateTrayMenuItems()
 		{
 			// Refreshing the tray is best effort, and any failure leaves the menu as it was.
@@ -260,7 +243,6 @@ namespace DualQrScreen
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void timerStatusUpdate_Tick(object sender, EventArgs e)
 		{
 			bool isClientRunning = this.IsClientRunning();
@@ -279,7 +261,6 @@ namespace DualQrScreen
 			this.PollClientActivity();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateClientRunningStatus()
 		{
 			if (this.IsClientRunning())
@@ -296,7 +277,6 @@ namespace DualQrScreen
 			this.btnToggleClient.BackColor = Color.FromArgb(0, 200, 83);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool IsClientRunning()
 		{
 			try
@@ -326,7 +306,6 @@ namespace DualQrScreen
 			return clients.Length != 0;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnToggleClient_Click(object sender, EventArgs e)
 		{
 			if (this.IsClientRunning())
@@ -347,7 +326,6 @@ namespace DualQrScreen
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool LaunchClientScreen(bool showWarningIfRunning = true)
 		{
 			try
@@ -388,7 +366,6 @@ namespace DualQrScreen
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RestartClientScreen()
 		{
 			try
@@ -406,7 +383,6 @@ namespace DualQrScreen
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string FindClientExecutable()
 		{
 			string executablePath = Path.Combine(System.Windows.Forms.Application.StartupPath, EncodedStrings.Pool.Get(5420));
@@ -417,7 +393,6 @@ namespace DualQrScreen
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static bool CatalogItemMatchesSearch(CatalogItem item, string query)
 		{
 			// A blank query matches everything, and a null item never matches a non-blank query.
@@ -481,7 +456,6 @@ namespace DualQrScreen
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LoadCatalogData()
 		{
 			try

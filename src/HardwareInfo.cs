@@ -1,7 +1,6 @@
 using System;
 using System.Management;
 using System.Net.NetworkInformation;
-using System.Runtime.CompilerServices;
 using Microsoft.Win32;
 
 namespace DualQrScreen
@@ -14,7 +13,6 @@ namespace DualQrScreen
         /// <summary>
         /// 获取硬盘序列号（第一块物理磁盘）
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetHardDiskSerialNumber()
         {
             // Any WMI failure is swallowed and reported as null, so the caller moves on to the
@@ -43,7 +41,6 @@ namespace DualQrScreen
         /// <summary>
         /// 获取 MAC 地址（过滤掉回环网卡和未启用的网卡）
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetMacAddress()
         {
             try
@@ -74,7 +71,6 @@ namespace DualQrScreen
         /// <summary>
         /// 获取系统唯一号（WMI 序列号 → 注册表 MachineGuid）
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSystemUniqueNumber()
         {
             try
@@ -118,7 +114,6 @@ namespace DualQrScreen
         /// <summary>
         /// 获取设备硬件序列号，三重兜底：硬盘序列号 → MAC 地址 → 系统唯一号。
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetDeviceSerialNumber()
         {
             // The order sets priority: a readable disk serial hides any MAC, and the id changes if

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Microsoft.Win32.TaskScheduler;
 using ZLinq;
@@ -14,7 +13,6 @@ public static class ScheduledTaskHelper
 
     public static string executablePath = Application.StartupPath + "EXECUTABLE_PATH_SUFFIX";
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void StopScheduledTask()
     {
         try
@@ -32,7 +30,6 @@ public static class ScheduledTaskHelper
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void DisableScheduledTask(bool showError = false, bool stopNow = false)
     {
         try
@@ -55,7 +52,6 @@ public static class ScheduledTaskHelper
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static bool CheckEnableScheduledTask()
     {
         try
@@ -78,7 +74,6 @@ public static class ScheduledTaskHelper
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void EnableScheduledTask(bool showError = false, bool startNow = false)
     {
         try
@@ -108,7 +103,6 @@ public static class ScheduledTaskHelper
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void CreateTaskWithEnable(bool showError = false)
     {
         try
@@ -156,7 +150,6 @@ public static class ScheduledTaskHelper
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void CreateTask(bool showError = false)
     {
         try
@@ -199,7 +192,6 @@ public static class ScheduledTaskHelper
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public static void CheckProgramIsRunning()
     {
         try

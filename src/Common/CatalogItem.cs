@@ -29,12 +29,10 @@ namespace DualQrScreen.Common
 		private int isDamaged;
 		public long Id
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return id;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				id = value;
@@ -42,12 +40,10 @@ namespace DualQrScreen.Common
 		}
 		public string DateTime
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return dateTime;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				dateTime = value;
@@ -55,12 +51,10 @@ namespace DualQrScreen.Common
 		}
 		public string CatalogId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return catalogId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				catalogId = value;
@@ -68,12 +62,10 @@ namespace DualQrScreen.Common
 		}
 		public string CatalogName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return catalogName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				catalogName = value;
@@ -81,12 +73,10 @@ namespace DualQrScreen.Common
 		}
 		public string StructureId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return structureId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				structureId = value;
@@ -94,12 +84,10 @@ namespace DualQrScreen.Common
 		}
 		public string CatalogStructureName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return catalogStructureName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				catalogStructureName = value;
@@ -107,12 +95,10 @@ namespace DualQrScreen.Common
 		}
 		public string StartTime
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return startTime;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				startTime = value;
@@ -120,12 +106,10 @@ namespace DualQrScreen.Common
 		}
 		public string EndTime
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return endTime;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				endTime = value;
@@ -133,12 +117,10 @@ namespace DualQrScreen.Common
 		}
 		public string ImageId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return imageId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				imageId = value;
@@ -146,12 +128,10 @@ namespace DualQrScreen.Common
 		}
 		public string ImageName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return imageName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				imageName = value;
@@ -159,12 +139,10 @@ namespace DualQrScreen.Common
 		}
 		public int Position
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return position;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				position = value;
@@ -172,12 +150,10 @@ namespace DualQrScreen.Common
 		}
 		public string OriginalFileName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return originalFileName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				originalFileName = value;
@@ -185,12 +161,10 @@ namespace DualQrScreen.Common
 		}
 		public string StoreFileName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return storeFileName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				storeFileName = value;
@@ -198,12 +172,10 @@ namespace DualQrScreen.Common
 		}
 		public int Active
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return active;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				active = value;
@@ -211,12 +183,10 @@ namespace DualQrScreen.Common
 		}
 		public int IsManual
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return isManual;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				isManual = value;
@@ -224,12 +194,10 @@ namespace DualQrScreen.Common
 		}
 		public int IsDamaged
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return isDamaged;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				isDamaged = value;
@@ -242,7 +210,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public string FullPath
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// Uses StoreFileName when it is non-null, even if empty; only a null StoreFileName
@@ -254,7 +221,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool IsActive
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// Only the value 1 counts as active; 0, 2 or a negative value all read as
@@ -265,7 +231,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool HasDamage
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// Only the value 1 marks damage; any other value reads as undamaged.
@@ -275,7 +240,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool IsVideo
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// A non-null but empty StoreFileName is picked here and then rejected by the
@@ -303,7 +267,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool IsImage
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				string fileName = StoreFileName ?? OriginalFileName;
@@ -329,7 +292,6 @@ namespace DualQrScreen.Common
 		/// rather than hidden. A JSON payload that leaves out "Position" or "Active" keeps these
 		/// defaults instead of getting 0.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public CatalogItem()
 		{
 			position = 1;
@@ -363,12 +325,10 @@ namespace DualQrScreen.Common
 		private int isDamaged;
 		public long Id
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return id;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				id = value;
@@ -376,12 +336,10 @@ namespace DualQrScreen.Common
 		}
 		public string DateTime
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return dateTime;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				dateTime = value;
@@ -389,12 +347,10 @@ namespace DualQrScreen.Common
 		}
 		public string SchedulerId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return schedulerId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				schedulerId = value;
@@ -402,12 +358,10 @@ namespace DualQrScreen.Common
 		}
 		public string SchedulerName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return schedulerName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				schedulerName = value;
@@ -415,12 +369,10 @@ namespace DualQrScreen.Common
 		}
 		public string CatalogId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return catalogId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				catalogId = value;
@@ -428,12 +380,10 @@ namespace DualQrScreen.Common
 		}
 		public string CatalogName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return catalogName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				catalogName = value;
@@ -441,12 +391,10 @@ namespace DualQrScreen.Common
 		}
 		public string StructureId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return structureId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				structureId = value;
@@ -454,12 +402,10 @@ namespace DualQrScreen.Common
 		}
 		public string CatalogStructureName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return catalogStructureName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				catalogStructureName = value;
@@ -467,12 +413,10 @@ namespace DualQrScreen.Common
 		}
 		public string StartTime
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return startTime;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				startTime = value;
@@ -480,12 +424,10 @@ namespace DualQrScreen.Common
 		}
 		public string EndTime
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return endTime;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				endTime = value;
@@ -493,12 +435,10 @@ namespace DualQrScreen.Common
 		}
 		public string ImageId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return imageId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				imageId = value;
@@ -506,12 +446,10 @@ namespace DualQrScreen.Common
 		}
 		public string ImageName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return imageName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				imageName = value;
@@ -519,12 +457,10 @@ namespace DualQrScreen.Common
 		}
 		public int Position
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return position;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				position = value;
@@ -532,12 +468,10 @@ namespace DualQrScreen.Common
 		}
 		public string OriginalFileName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return originalFileName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				originalFileName = value;
@@ -545,12 +479,10 @@ namespace DualQrScreen.Common
 		}
 		public string StoreFileName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return storeFileName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				storeFileName = value;
@@ -558,12 +490,10 @@ namespace DualQrScreen.Common
 		}
 		public int Active
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return active;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				active = value;
@@ -571,12 +501,10 @@ namespace DualQrScreen.Common
 		}
 		public int IsManual
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return isManual;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				isManual = value;
@@ -584,12 +512,10 @@ namespace DualQrScreen.Common
 		}
 		public int IsDamaged
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return isDamaged;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				isDamaged = value;
@@ -598,7 +524,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public string FullPath
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// Each schedule catalog has its own directory keyed by CatalogName, so two items
@@ -610,7 +535,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool IsActive
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return Active == 1;
@@ -619,7 +543,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool HasDamage
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return IsDamaged == 1;
@@ -628,7 +551,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool IsVideo
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// Empty StoreFileName wins over OriginalFileName here too, giving false for both
@@ -651,7 +573,6 @@ namespace DualQrScreen.Common
 		[JsonIgnore]
 		public bool IsImage
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				string fileName = StoreFileName ?? OriginalFileName;
@@ -671,7 +592,6 @@ namespace DualQrScreen.Common
 		/// <summary>
 		/// Same defaults as CatalogItem: position 1 and active unless the data says otherwise.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public ScheduleCatalogItem()
 		{
 			position = 1;
@@ -693,12 +613,10 @@ namespace DualQrScreen.Common
 		private int isManual;
 		public long Id
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return id;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				id = value;
@@ -711,12 +629,10 @@ namespace DualQrScreen.Common
 		/// </summary>
 		public string datetime
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return dateTimeText;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				dateTimeText = value;
@@ -724,12 +640,10 @@ namespace DualQrScreen.Common
 		}
 		public string DocZipId
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return docZipId;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				docZipId = value;
@@ -737,12 +651,10 @@ namespace DualQrScreen.Common
 		}
 		public string HtmlZipName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return htmlZipName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				htmlZipName = value;
@@ -750,12 +662,10 @@ namespace DualQrScreen.Common
 		}
 		public string HtmlName
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return htmlName;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				htmlName = value;
@@ -767,12 +677,10 @@ namespace DualQrScreen.Common
 		/// </summary>
 		public string FilePath
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return filePath;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				filePath = value;
@@ -780,18 +688,15 @@ namespace DualQrScreen.Common
 		}
 		public int IsManual
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return isManual;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				isManual = value;
 			}
 		}
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public HtmlZipItem()
 		{
 		}

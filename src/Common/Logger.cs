@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices; namespace DualQrScreen.Common
+namespace DualQrScreen.Common
 {
     /// <summary>
     /// 日志记录器 记录异常信息和运行错误到本地文件 支持控制端和投屏端角色区分
@@ -23,13 +23,10 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
         /// </summary>
         public static string AppRole
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _appRole; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _appRole = string.IsNullOrWhiteSpace(value) ? "app" : value.Trim().ToLowerInvariant(); }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetLogDirectory()
         {
             try
@@ -52,7 +49,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
 
         private static bool _globalHandlersInitialized = false;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void InitGlobalExceptionHandling(string appRole)
         {
             // The role is updated on every call, but the handlers are attached only once, so
@@ -83,7 +79,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
             catch (Exception) { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogException(Exception ex, string context = "")
         {
             if (ex == null) return;
@@ -116,7 +111,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
             catch { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogError(string message, string context = "")
         {
             if (string.IsNullOrWhiteSpace(message)) return;
@@ -132,7 +126,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
             catch { }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void WriteToFile(string text)
         {
             // One lock serializes writers in this process. FileShare.ReadWrite lets another

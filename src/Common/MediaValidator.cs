@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 
-using System.Runtime.CompilerServices; namespace DualQrScreen.Common
+namespace DualQrScreen.Common
 {
     /// <summary>
     /// 媒体文件完整性校验器 根据文件扩展名选择对应的校验策略 验证文件大小、格式签名、容器结构等
@@ -15,7 +15,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
         /// <param name="filePath">文件路径</param>
         /// <param name="errorMessage">校验失败时的错误描述</param>
         /// <returns>True表示文件完整可用</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ValidateMediaFile(string filePath, out string errorMessage)
         {
             errorMessage = "";
@@ -80,7 +79,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
         /// <param name="filePath">文件路径</param>
         /// <param name="errorMessage">校验失败时的错误描述</param>
         /// <returns>True表示图片有效</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ValidateImageFile(string filePath, out string errorMessage)
         {
             errorMessage = "";
@@ -148,7 +146,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
         /// <param name="fileLength">文件总长度</param>
         /// <param name="errorMessage">校验失败时的错误描述</param>
         /// <returns>True表示视频有效</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ValidateVideoFile(string filePath, long fileLength, out string errorMessage)
         {
             errorMessage = "";
@@ -249,7 +246,6 @@ using System.Runtime.CompilerServices; namespace DualQrScreen.Common
         /// <param name="fileLength">文件总长度</param>
         /// <param name="errorMessage">校验失败时的错误描述</param>
         /// <returns>True表示容器结构完整</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool ValidateMp4Container(FileStream fs, long fileLength, out string errorMessage)
         {
             errorMessage = "";

@@ -12,14 +12,12 @@ internal sealed class Settings : ApplicationSettingsBase
 
     public static Settings Default
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
             return defaultInstance;
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     static Settings()
     {
         defaultInstance = (Settings)Synchronized(new Settings());

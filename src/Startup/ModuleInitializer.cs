@@ -10,15 +10,10 @@ namespace DualQrScreen.Startup
 			ModuleInitializer.initialized = false;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public ModuleInitializer()
 		{
 		}
 
-		/// <summary>
-		/// NoInlining keeps Initialize as a real call even though its body is empty.
-		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static void Initialize()
 		{
 		}

@@ -327,8 +327,8 @@ namespace DualQrScreen
                             // can show ads over 100% and negative HTML until
                             // ApplyCalculatedPercentages clamps them.
                             decimal adsPct = isVerticalSplit
-                                ? Math.Round((decimal)wCM / (decimal)hCM * 100.0M, 4)
-                                : Math.Round((decimal)hCM / (decimal)wCM * 100.0M, 4);
+                                ? Math.Round((decimal)wCM / hCM * 100.0M, 4)
+                                : Math.Round((decimal)hCM / wCM * 100.0M, 4);
                             decimal htmlPct = Math.Round(100.0M - adsPct, 4);
 
                             // The label falls back to FriendlyName, then Monitor, then a 1-based
@@ -379,8 +379,8 @@ namespace DualQrScreen
                     // applied.
                     int sm = Math.Min(sw, sh);
                     decimal adsPct = isVerticalSplit
-                        ? Math.Round((decimal)sm / (decimal)sh * 100.0M, 4)
-                        : Math.Round((decimal)sm / (decimal)sw * 100.0M, 4);
+                        ? Math.Round((decimal)sm / sh * 100.0M, 4)
+                        : Math.Round((decimal)sm / sw * 100.0M, 4);
                     decimal htmlPct = Math.Round(100.0M - adsPct, 4);
 
                     string screenDesc = $"Display {displayIndex} ({s.DeviceName}) — W:{sw}px, H:{sh}px";
